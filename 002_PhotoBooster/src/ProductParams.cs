@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using Ralbevel.Encryption;
 
 /// <summary>
 /// Constants are copied into calling assemblies at build time, so changing one needs those rebuilt.

@@ -1,5 +1,4 @@
 using Microsoft.Win32;
-using Ralbevel.Encryption;
 
 /// <summary>
 /// Fixed name parts for this product's registry settings.

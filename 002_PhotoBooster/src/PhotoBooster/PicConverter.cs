@@ -298,19 +298,19 @@ namespace PhotoBooster
 							break;
 
 						case 90:
-							Rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.EVP_IMAGE_ROT_90);
+							Rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.VPROTATIONMODE_CLOCKWISE_90_DEGREE);
 							Rotator.Process(img, img_rot);
 							img = img_rot;
 							break;
 
 						case 180:
-							Rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.EVP_IMAGE_ROT_180);
+							Rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.VPROTATIONMODE_CLOCKWISE_180_DEGREE);
 							Rotator.Process(img, img_rot);
 							img = img_rot;
 							break;
 
 						case 270:
-							Rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.EVP_IMAGE_ROT_270);
+							Rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.VPROTATIONMODE_ANTICLOCKWISE_90_DEGREE);
 							Rotator.Process(img, img_rot);
 							img = img_rot;
 							break;

@@ -16,7 +16,6 @@ using System.Media;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Imaging;
-using TASKDIALOGCONFIG = PhotoBooster.TaskDialog.TASKDIALOGCONFIG;
 using LibPPImageProcessor;
 
 

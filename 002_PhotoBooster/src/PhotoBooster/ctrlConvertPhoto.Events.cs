@@ -932,17 +932,17 @@ namespace PhotoBooster
                 switch (iCurAngle)
                 {
                     case 90:
-                        rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.enuImageRotateRight);
+                        rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.VPROTATIONMODE_CLOCKWISE_90_DEGREE);
                         rotator.Process(img1, img2);
                         img1 = img2;
                         break;
                     case 180:
-                        rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.enuImageRotate180Degrees);
+                        rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.VPROTATIONMODE_CLOCKWISE_180_DEGREE);
                         rotator.Process(img1, img2);
                         img1 = img2;
                         break;
                     case 270:
-                        rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.enuImageRotateLeft);
+                        rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.VPROTATIONMODE_ANTICLOCKWISE_90_DEGREE);
                         rotator.Process(img1, img2);
                         img1 = img2;
                         break;
@@ -958,12 +958,12 @@ namespace PhotoBooster
 
                 img1.GetSize(out iWidth, out iHeight);
 
-                // Only BGR and BGRX are handled. Any other format leaves bpp at 0, so the rows
+                // Only RGB8 and RGBA8 are handled. Any other format leaves bpp at 0, so the rows
                 // copy nothing and BitmapSource.Create fails, which lands in sErrorMsgPreview.
                 int bpp = 0;
-                if (iPixelFormat == LibPPImageProcessor.EVPLImagePixelFormat.enuLImagePixelFormatBGR)
+                if (iPixelFormat == LibPPImageProcessor.EVPLImagePixelFormat.VPLPIXELFORMAT_RGB8)
                     bpp = 24;
-                if (iPixelFormat == LibPPImageProcessor.EVPLImagePixelFormat.enuLImagePixelFormatBGRX)
+                if (iPixelFormat == LibPPImageProcessor.EVPLImagePixelFormat.VPLPIXELFORMAT_RGBA8)
                     bpp = 32;
 
                 MemoryStream memStream = new MemoryStream();
