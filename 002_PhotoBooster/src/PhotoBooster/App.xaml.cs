@@ -87,11 +87,13 @@ namespace PhotoBooster
 
         protected override void OnStartup(StartupEventArgs e)
         {
-            // Another copy with the same assembly name receives this process's arguments;
-            // returning before base.OnStartup skips the Startup event, so this copy opens no
-            // window.
+            // Another copy with the same assembly name receives this process's arguments; this
+            // copy then shuts down before base.OnStartup, so it opens no window.
             if (!ApplicationInstanceManager.CreateSingleInstance(System.Reflection.Assembly.GetExecutingAssembly().GetName().Name, SingleInstanceCallback))
+            {
+                Shutdown();
                 return;
+            }
 
             base.OnStartup(e);
         }

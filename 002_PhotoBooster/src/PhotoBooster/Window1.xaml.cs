@@ -301,6 +301,41 @@ namespace PhotoBooster
 				ucConvertPhoto.OpenCmdFile(cmdInputFile);
 			}
 
+			if ((Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\" + g_sAppRegKey + "\\Settings", "AutoUpdate", 0) as int?) == 1)
+			{
+				CheckForUpdate();
+			}
+		}
+
+		/// <summary>
+		/// Reads the update INI named by the registry value UpdateURL and shows the update dialog
+		/// when the check was asked for by hand or found a new version. A downloaded update is
+		/// started and the program closes.
+		/// </summary>
+		private void CheckForUpdate()
+		{
+			string sUpdateIniUrl = Microsoft.Win32.Registry.GetValue("HKEY_CURRENT_USER\\" + g_sAppRegKey, "UpdateURL", null) as string;
+
+			LanvoLia.CPribeLia updateCheck = new LanvoLia.CPribeLia();
+			updateCheck.Init(g_sAppCompany, g_sAppTitle, sUpdateIniUrl, ProductParams.ProductID, sAPPINSTALL_VERSION);
+			m_eUpdateState = UpdateState.NoVersionFound;
+			if (sUpdateIniUrl != null && updateCheck.UpdateCheck())
+			{
+				m_bUpdateAvailable = updateCheck.bNewVersionFound;
+				m_sUpdateUrl = updateCheck.sUpdateUrl;
+				m_eUpdateState = m_bUpdateAvailable ? UpdateState.NewVersionFound : UpdateState.NoNewVersionFound;
+			}
+
+			if (!m_bManualUpdate && !m_bUpdateAvailable)
+				return;
+
+			wndUpdate updateWindow = new wndUpdate(m_sUpdateUrl, m_iRemainingUpdateDays, m_eUpdateState);
+			updateWindow.Owner = this;
+			if (updateWindow.ShowDialog() == true)
+			{
+				System.Diagnostics.Process.Start(updateWindow.m_sTempUpdatePath);
+				Close();
+			}
 		}
 
 		private void Window_Closing(object sender, CancelEventArgs e)
@@ -562,6 +597,7 @@ namespace PhotoBooster
 		private void mainMenu_Update_Click(object sender, RoutedEventArgs e)
 		{
 			m_bManualUpdate = true;
+			CheckForUpdate();
 		}
 
 		private void mainMenu_Settings_Click(object sender, RoutedEventArgs e)

@@ -786,7 +786,7 @@ namespace PhotoBooster
                 iNewWidth = photoItem.nWidth;
                 iNewHeight = photoItem.nHeight;
             }
-            bool bChangeDisplaysize = true;
+            bool bChangeDisplaysize = checkChangeDisplaysize.IsChecked != true;
 
 
             bool bStretchImage = radioStretchBorder.IsChecked.Value;
@@ -1161,7 +1161,6 @@ namespace PhotoBooster
 
                 // Welche Methode wird angewendet um ein Bild auf eine Fixgröße zu skalieren 
                 // Hier finden sie die Einstellungen
-                bChangeDisplaysize = true;
 
 
                 bool bStretchImage = (radioStretchBorder.IsChecked == true) ? true : false;
@@ -1439,12 +1438,13 @@ namespace PhotoBooster
                         // File dates are copied only after the converter has written the file,
                         // since writing would set them anew. This runs before the index increment
                         // at the end of the method, so iCurConvertIndex still points at the
-                        // converted entry. Failures are ignored and leave the new file's dates as
-                        // they are.
+                        // converted entry of a batch; a single save leaves it at the item count and
+                        // saves the selected entry. Failures are ignored and leave the new file's
+                        // dates as they are.
                         FileInfo f = new FileInfo(sCurConvertPath);
 
                         // Um das Datum zu übernehmen, muss hier mit dem Zielfile neu initalisiert werden
-                        PhotoFileListData.PhotoFileListItem photoItem = (listViewPhoto.ItemsSource as ObservableCollection<PhotoFileListData.PhotoFileListItem>)[iCurConvertIndex];
+                        PhotoFileListData.PhotoFileListItem photoItem = (listViewPhoto.ItemsSource as ObservableCollection<PhotoFileListData.PhotoFileListItem>)[iCurConvertIndex < listViewPhoto.Items.Count ? iCurConvertIndex : listViewPhoto.SelectedIndex];
 
                         f.CreationTime = photoItem.CreateTime;
                         f.LastWriteTime = photoItem.WriteTime;

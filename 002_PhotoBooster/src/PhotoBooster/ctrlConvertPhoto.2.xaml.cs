@@ -354,13 +354,13 @@ namespace PhotoBooster
 
             int iAngle = selectedItem.Angle;
 
-            // The angle is kept in steps of 90 within 0 to 359. For example, 270 + 90 = 360 wraps
-            // to 0.
-            iAngle += 90;
+            // The angle is kept clockwise in steps of 90 within 0 to 359, so left subtracts 90.
+            // Wraps below zero. For example, 0 - 90 = -90 becomes 360 + (-90) = 270.
+            iAngle -= 90;
 
-            if (iAngle >= 360)
+            if (iAngle < 0)
             {
-                iAngle = 0;
+                iAngle = 360 + iAngle;
             }
 
             selectedItem.Angle = iAngle;
@@ -412,12 +412,12 @@ namespace PhotoBooster
 
             int iAngle = selectedItem.Angle;
 
-            // Wraps below zero. For example, 0 - 90 = -90 becomes 360 + (-90) = 270.
-            iAngle -= 90;
+            // For example, 270 + 90 = 360 wraps to 0.
+            iAngle += 90;
 
-            if (iAngle < 0)
+            if (iAngle >= 360)
             {
-                iAngle = 360 + iAngle;
+                iAngle = 0;
             }
 
             selectedItem.Angle = iAngle;
@@ -892,6 +892,7 @@ namespace PhotoBooster
 
             ThumbContainer.ThumbView thumbView = new ThumbContainer.ThumbView(inputItem);
             this.imgViewPhoto.Items.Add(thumbView);
+            thumbView.bgImageLoader.RunWorkerAsync();
 
             CountItems();
         }

@@ -14,6 +14,7 @@ namespace PhotoBooster {
         #region Button event handlers
         private void btnCancelConvert_Click( object sender, RoutedEventArgs e )
         {
+            bConvertCanceled = true;
             this.showProgress( false );
 			mainWindow.fadeInBatchMode(true);
         }

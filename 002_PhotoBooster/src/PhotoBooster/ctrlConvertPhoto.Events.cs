@@ -61,8 +61,9 @@ namespace PhotoBooster
                     // value.
                     if (item.IsSingleSelect)
                     {
-                        checkEnhanceSingle.IsChecked = true;
+                        // The slider first: the Checked handler stores the slider into the item.
                         qualitySliderSingle.Value = item.SingleEnhanceValue;
+                        checkEnhanceSingle.IsChecked = true;
                         checkAutoColorSingle.IsChecked = item.AutoColorSingle;
                     }
                     else

@@ -108,7 +108,7 @@ namespace PhotoBooster
                 // A non-string path falls back to My Pictures, and so does an empty one below.
                 try
                 {
-                    mainWindow.ucConvertPhoto.TextboxConvertPath.Text = (string)rk.GetValue("Path");
+                    mainWindow.ucConvertPhoto.TextboxConvertPath.Text = (string)Registry.CurrentUser.CreateSubKey(mainWindow.g_sAppRegKey + "\\Photo").GetValue("Path");
                 }
                 catch
                 {

@@ -161,6 +161,11 @@ namespace PhotoBooster
     {
       if (bCanceled) return;
       btnDownload.IsEnabled = true;      
+      if (e.Error != null)
+      {
+        txtUpdateInfo.Text = TranslationManager.Instance.GetString("IDS_MSG_T0_NO_CONNECTION_TO_UPDATESERVER");
+        return;
+      }
       DialogResult = true;      
     }
     #endregion
