@@ -90,6 +90,12 @@ static void Keep(wchar_t **psTarget, const wchar_t *sValue)
     *psTarget = CopyString(sValue);
 }
 
+static void KeepKey(void **phTarget, wchar_t **psTarget, void *hBaseKey, const wchar_t *sKey)
+{
+    *phTarget = hBaseKey;
+    Keep(psTarget, sKey);
+}
+
 /* the nIndex-th entry of a menu, NULL past its end */
 static const MenuItem *FindMenuItem(int nMenu, int nIndex)
 {
@@ -122,29 +128,10 @@ void AINET_API ainet_SetProductVersion(const wchar_t *sVersion) { Keep(&s_sProdu
 void AINET_API ainet_SetProductName(const wchar_t *sName) { Keep(&s_sProductName, sName); }
 void AINET_API ainet_SetProductLang(const wchar_t *sLang) { Keep(&s_sProductLang, sLang); }
 
-void AINET_API ainet_SetRegistryKey(void *hBaseKey, const wchar_t *sKey)
-{
-    s_hRegistryKey = hBaseKey;
-    Keep(&s_sRegistryKey, sKey);
-}
-
-void AINET_API ainet_SetUserRegistryKey(void *hBaseKey, const wchar_t *sKey)
-{
-    s_hUserRegistryKey = hBaseKey;
-    Keep(&s_sUserRegistryKey, sKey);
-}
-
-void AINET_API ainet_SetRegisterRegistryKey(void *hBaseKey, const wchar_t *sKey)
-{
-    s_hRegisterRegistryKey = hBaseKey;
-    Keep(&s_sRegisterRegistryKey, sKey);
-}
-
-void AINET_API ainet_SetSystemRegistryKey(void *hBaseKey, const wchar_t *sKey)
-{
-    s_hSystemRegistryKey = hBaseKey;
-    Keep(&s_sSystemRegistryKey, sKey);
-}
+void AINET_API ainet_SetRegistryKey(void *hBaseKey, const wchar_t *sKey) { KeepKey(&s_hRegistryKey, &s_sRegistryKey, hBaseKey, sKey); }
+void AINET_API ainet_SetUserRegistryKey(void *hBaseKey, const wchar_t *sKey) { KeepKey(&s_hUserRegistryKey, &s_sUserRegistryKey, hBaseKey, sKey); }
+void AINET_API ainet_SetRegisterRegistryKey(void *hBaseKey, const wchar_t *sKey) { KeepKey(&s_hRegisterRegistryKey, &s_sRegisterRegistryKey, hBaseKey, sKey); }
+void AINET_API ainet_SetSystemRegistryKey(void *hBaseKey, const wchar_t *sKey) { KeepKey(&s_hSystemRegistryKey, &s_sSystemRegistryKey, hBaseKey, sKey); }
 
 int AINET_API ainet_StartAllChecks(void *hParentWnd)
 {
