@@ -319,6 +319,7 @@ namespace PhotoBooster
 			LanvoLia.CPribeLia updateCheck = new LanvoLia.CPribeLia();
 			updateCheck.Init(g_sAppCompany, g_sAppTitle, sUpdateIniUrl, ProductParams.ProductID, sAPPINSTALL_VERSION);
 			m_eUpdateState = UpdateState.NoVersionFound;
+			m_bUpdateAvailable = false;
 			if (sUpdateIniUrl != null && updateCheck.UpdateCheck())
 			{
 				m_bUpdateAvailable = updateCheck.bNewVersionFound;
