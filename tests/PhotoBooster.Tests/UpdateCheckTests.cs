@@ -33,5 +33,17 @@ namespace PhotoBooster.Tests
                 File.Delete(sIniFile);
             }
         }
+
+        [Fact]
+        public void UpdateCheckFailsWhenTheIniCannotBeRead()
+        {
+            string sIniFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".ini");
+
+            CPribeLia updateCheck = new CPribeLia();
+            updateCheck.Init("PhotoBooster.Tests", "Photo Booster", new Uri(sIniFile).AbsoluteUri, ProductParams.ProductID, "1.0.2026.1213");
+
+            Assert.False(updateCheck.UpdateCheck());
+            Assert.False(updateCheck.bNewVersionFound);
+        }
     }
 }

@@ -115,6 +115,7 @@ namespace PhotoBooster
                     PhotoFileListData.PhotoFileListItem photoItem = GetPhotoItem(file);
                     AddItemToListViews(photoItem);
                 }
+                de.Handled = true;
 
             }
         }
@@ -258,6 +259,7 @@ namespace PhotoBooster
                     PhotoFileListData.PhotoFileListItem photoItem = GetPhotoItem(file);
                     AddItemToListViews(photoItem);
                 }
+                de.Handled = true;
 
             }
         }

@@ -31,6 +31,7 @@ namespace ThumbContainer
 			InitializeComponent();
 
 			curPhotoItem = PhotoItem;
+			MovieCheck.IsChecked = curPhotoItem.IsSelected;
 
 			bgImageLoader = new BackgroundWorker();
 			bgImageLoader.DoWork += new DoWorkEventHandler(bgImageLoader_DoWork);
