@@ -70,8 +70,10 @@ namespace SuperEasySplash
         protected override void OnClosing(CancelEventArgs e)
         {
             // The main window is shown through a queued call, after the closing handling has
-            // finished.
+            // finished. A window closed before the last frame stops its frame timer here.
             base.OnClosing(e);
+            if (dt != null)
+                dt.Stop();
             // show the main application window
             this.Dispatcher.BeginInvoke(DispatcherPriority.Send, new System.Threading.ThreadStart(
                 () =>
