@@ -92,101 +92,105 @@ namespace LanvoLia
             //read from INI file
             ///////////////////////////////
 
-            while (srRead.EndOfStream == false)
+            try
             {
-                // get next line
-                string sText = srRead.ReadLine();
-
-                string sCompare = sText;
-                ///////////////////////////////////////
-                //check if line contains an  app ID
-                ///////////////////////////////////////
-                bool bAppIdFound = false;
-                // The length test after stripping brackets rejects IDs that merely contain the
-                // searched one, e.g. "[PB2]" when looking for "PB".
-                if (sCompare.Contains(sUpdateIniID) == true)
+                while (srRead.EndOfStream == false)
                 {
-                    // remove everything starting from ';' to end of line
-                    string sAppID = sCompare.Remove(sText.IndexOf(";"));
+                    // get next line
+                    string sText = srRead.ReadLine();
 
-                    // remove the "[" and "]": 
-                    sAppID = sAppID.Replace("[", "");
-                    sAppID = sAppID.Replace("]", "");
-
-                    // if length of remaining string is identical we have found the
-                    // correct app ID
-                    if (sAppID.Length == sUpdateIniID.Length)
-                        bAppIdFound = true;
-                }
-
-                ///////////////////////////////////////
-                // if app ID was found, look for version number and update url:
-                ///////////////////////////////////////
-                if (bAppIdFound == true)
-                {
-                    string sData = sText.Remove(0, sText.IndexOf(";") + 1);
-                    string sVersion = sData.Remove(sData.IndexOf(";"));
-
-                    ///////////////////////////////
-                    // convert version number from string to ints.
-                    int iLineMajor = 0;
-                    int iLineMinor = 0;
-                    int iLineYear = 0;
-                    int iLineDate = 0;
-
-                    ConvertVersionToInt(sVersion, out iLineMajor, out iLineMinor, out iLineYear, out iLineDate);
-
-                    ///////////////////////////////
-                    // compare the new version and set the flags
-                    ///////////////////////////////
-                    if (iCurMajor == iLineMajor &&
-                        iCurMinor == iLineMinor &&
-                        iCurYear == iLineYear &&
-                        iCurDate == iLineDate)
+                    string sCompare = sText;
+                    ///////////////////////////////////////
+                    //check if line contains an  app ID
+                    ///////////////////////////////////////
+                    bool bAppIdFound = false;
+                    // The comparison after stripping brackets rejects IDs that merely contain the
+                    // searched one, e.g. "[PB2]" when looking for "PB".
+                    if (sCompare.Contains(sUpdateIniID) == true)
                     {
-                        bCurVersionFound = true;
+                        // remove everything starting from ';' to end of line
+                        string sAppID = sCompare.Remove(sText.IndexOf(";"));
+
+                        // remove the "[" and "]": 
+                        sAppID = sAppID.Replace("[", "");
+                        sAppID = sAppID.Replace("]", "");
+
+                        // if the remaining string is identical we have found the
+                        // correct app ID
+                        if (sAppID == sUpdateIniID)
+                            bAppIdFound = true;
                     }
 
-                    if((iCurMajor  < iLineMajor)                                                                ||
-                        ((iCurMajor == iLineMajor) && iCurMinor < iLineMinor)                                   ||
-                        ((iCurMajor == iLineMajor) && (iCurMinor == iLineMinor) && (iCurYear < iLineYear))      ||
-                        ((iCurMajor == iLineMajor) && (iCurMinor == iLineMinor) && (iCurYear == iLineYear) && (iCurDate < iLineDate)))
+                    ///////////////////////////////////////
+                    // if app ID was found, look for version number and update url:
+                    ///////////////////////////////////////
+                    if (bAppIdFound == true)
                     {
-                        bNewVersionFound = true;
+                        string sData = sText.Remove(0, sText.IndexOf(";") + 1);
+                        string sVersion = sData.Remove(sData.IndexOf(";"));
 
-                        // Among newer lines, the highest version and its URL are kept; an equal
-                        // later line keeps the first URL.
-                        if((iNewMajor  < iLineMajor)                                                            ||
-                          ((iNewMajor == iLineMajor) && iNewMinor < iLineMinor)                                 ||
-                          ((iNewMajor == iLineMajor) && (iNewMinor == iLineMinor) && (iNewYear < iLineYear))    ||
-                          ((iNewMajor == iLineMajor) && (iNewMinor == iLineMinor) && (iNewYear == iLineYear) && (iNewDate < iLineDate)))
+                        ///////////////////////////////
+                        // convert version number from string to ints.
+                        int iLineMajor = 0;
+                        int iLineMinor = 0;
+                        int iLineYear = 0;
+                        int iLineDate = 0;
+
+                        ConvertVersionToInt(sVersion, out iLineMajor, out iLineMinor, out iLineYear, out iLineDate);
+
+                        ///////////////////////////////
+                        // compare the new version and set the flags
+                        ///////////////////////////////
+                        if (iCurMajor == iLineMajor &&
+                            iCurMinor == iLineMinor &&
+                            iCurYear == iLineYear &&
+                            iCurDate == iLineDate)
                         {
-                            iNewMajor  = iLineMajor;
-                            iNewMinor  = iLineMinor;
-                            iNewYear   = iLineYear;
-                            iNewDate   = iLineDate;
-
-                            string sURLTemp = sData;
-                            sURLTemp = sURLTemp.Remove(0, sURLTemp.IndexOf(";") + 1);
-                            sURLTemp = sURLTemp.Remove(sURLTemp.IndexOf(";"));
-
-                            sUpdateUrl = sURLTemp;
+                            bCurVersionFound = true;
                         }
-                    }
-                    else
-                    {
-                        // Equal versions land here too, so a line matching the current version
-                        // sets both bCurVersionFound and bOldVersionFound.
-                        bOldVersionFound = true;
-                    }
 
+                        if((iCurMajor  < iLineMajor)                                                                ||
+                            ((iCurMajor == iLineMajor) && iCurMinor < iLineMinor)                                   ||
+                            ((iCurMajor == iLineMajor) && (iCurMinor == iLineMinor) && (iCurYear < iLineYear))      ||
+                            ((iCurMajor == iLineMajor) && (iCurMinor == iLineMinor) && (iCurYear == iLineYear) && (iCurDate < iLineDate)))
+                        {
+                            bNewVersionFound = true;
+
+                            // Among newer lines, the highest version and its URL are kept; an equal
+                            // later line keeps the first URL.
+                            if((iNewMajor  < iLineMajor)                                                            ||
+                              ((iNewMajor == iLineMajor) && iNewMinor < iLineMinor)                                 ||
+                              ((iNewMajor == iLineMajor) && (iNewMinor == iLineMinor) && (iNewYear < iLineYear))    ||
+                              ((iNewMajor == iLineMajor) && (iNewMinor == iLineMinor) && (iNewYear == iLineYear) && (iNewDate < iLineDate)))
+                            {
+                                iNewMajor  = iLineMajor;
+                                iNewMinor  = iLineMinor;
+                                iNewYear   = iLineYear;
+                                iNewDate   = iLineDate;
+
+                                string sURLTemp = sData;
+                                sURLTemp = sURLTemp.Remove(0, sURLTemp.IndexOf(";") + 1);
+                                sURLTemp = sURLTemp.Remove(sURLTemp.IndexOf(";"));
+
+                                sUpdateUrl = sURLTemp;
+                            }
+                        }
+                        else
+                        {
+                            // Equal versions land here too, so a line matching the current version
+                            // sets both bCurVersionFound and bOldVersionFound.
+                            bOldVersionFound = true;
+                        }
+
+                    }
                 }
             }
-
-            // Reached only when parsing finished without throwing; an exception leaves the reader
-            // open and the file on disk.
-            srRead.Close();
-            File.Delete(sUpdateIniPath);
+            finally
+            {
+                // Runs also when parsing throws, so the reader is closed and the INI deleted.
+                srRead.Close();
+                File.Delete(sUpdateIniPath);
+            }
 
             return true;
         }

@@ -129,7 +129,7 @@ namespace PhotoBooster
 					{
 						// FileInfo.Extension includes the leading dot and is lower-cased here, so
 						// the filter must hold entries like ".jpg".
-						if (this.ucConvertPhoto.stdFileFilter.Contains(fi.Extension.ToLower()))
+						if (fi.Extension.Length > 0 && this.ucConvertPhoto.stdFileFilter.Contains(fi.Extension.ToLower()))
 						{
 							// The file is only remembered here; Window_Loaded opens it once the
 							// controls are initialised. An unreadable or malformed path is
@@ -169,6 +169,7 @@ namespace PhotoBooster
 				{
 					sAPPINSTALL_VERSION = sinv.ToString();
 				}
+				rkey.Close();
 			}
 
 			if (string.IsNullOrEmpty(sAPPINSTALL_VERSION))
@@ -232,8 +233,9 @@ namespace PhotoBooster
 		private void Window_LayoutUpdated(object sender, EventArgs e)
 		{
 			// Sampled on every layout pass so Activate can choose between restoring to Normal and
-			// to Maximized.
-			PreviousWindowState = this.WindowState;
+			// to Maximized. A minimized window keeps the state it had before.
+			if (this.WindowState != WindowState.Minimized)
+				PreviousWindowState = this.WindowState;
 		}
 
 		private void Window1_StateChanged(object sender, EventArgs e)
@@ -262,8 +264,8 @@ namespace PhotoBooster
 			{
 				if (this.WindowState == WindowState.Minimized)
 				{
-					// Any recorded state other than Normal, including Minimized, restores to
-					// Maximized.
+					// The state recorded before minimizing: Normal stays Normal, anything else
+					// restores to Maximized.
 					this.WindowState = (PreviousWindowState == WindowState.Normal ? WindowState.Normal : WindowState.Maximized);
 				}
 			}
@@ -620,6 +622,8 @@ namespace PhotoBooster
 			{
 				sPath = null;
 			}
+			if (rkey != null)
+				rkey.Close();
 
 			System.Diagnostics.Process p = new System.Diagnostics.Process();
 			string sHelpDir = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "help");

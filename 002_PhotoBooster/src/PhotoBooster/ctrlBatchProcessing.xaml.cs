@@ -276,6 +276,7 @@ namespace PhotoBooster
             // Stored as DWORD 0 or 1 under HKCU, and CreateSubKey creates the key on first use.
             // syncFromSettings reads it back through IntToBool.
             key.SetValue("UseSourceDirs", BoolToInt(checkBox_UseSourceFolder.IsChecked.Value), Microsoft.Win32.RegistryValueKind.DWord);
+            key.Close();
 
             mainWindow.ucSettings.comboFormat.SelectedIndex = this.comboFormat.SelectedIndex;
             mainWindow.ucSettings.jpegQualitySlider.Value = this.jpegQualitySlider.Value;
@@ -311,12 +312,13 @@ namespace PhotoBooster
             try
             {
                 string registryString = mainWindow.g_sAppRegKey + "\\Settings";
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(registryString);
-
-                // A missing key (null) or a missing value (unboxing null) throws here, and the
-                // catch then unchecks the box.
-                int iUseSourceDirs = (int)key.GetValue("UseSourceDirs");
-                this.checkBox_UseSourceFolder.IsChecked = IntToBool(iUseSourceDirs);
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(registryString))
+                {
+                    // A missing key (null) or a missing value (unboxing null) throws here, and the
+                    // catch then unchecks the box.
+                    int iUseSourceDirs = (int)key.GetValue("UseSourceDirs");
+                    this.checkBox_UseSourceFolder.IsChecked = IntToBool(iUseSourceDirs);
+                }
             }
             catch
             {
@@ -347,7 +349,7 @@ namespace PhotoBooster
                 foreach (string sFile in rsFileNames)
                 {
                     // One file with a listed extension is enough to accept the whole drop.
-                    if (stdFileFilter.ToUpperInvariant().Contains(System.IO.Path.GetExtension(sFile).ToUpperInvariant()))
+                    if (System.IO.Path.GetExtension(sFile).Length > 0 && stdFileFilter.ToUpperInvariant().Contains(System.IO.Path.GetExtension(sFile).ToUpperInvariant()))
                     {
                         bFileIsCorrectType = true;
                         break;

@@ -32,12 +32,14 @@ namespace PhotoBooster
 
         /// <summary>
         /// This builds the preview bitmap on a background thread. It loads sCurImagePath, rotates
-        /// it by iCurAngle, enhances it when bEnhanceSingle or bEnhanceAll is set, and converts it
-        /// to a frozen BitmapSource in e.Result. Any early return leaves e.Result null. Exceptions
-        /// reaching the outer catch store their message in sErrorMsgEnhance.
+        /// it by iCurAngle, both as passed when the worker started, enhances it when
+        /// bEnhanceSingle or bEnhanceAll is set, and converts it to a frozen BitmapSource in
+        /// e.Result. Any early return leaves e.Result null. Exceptions reaching the outer catch
+        /// store their message in sErrorMsgEnhance.
         /// </summary>
         private void bgEnhance_DoWork(object sender, DoWorkEventArgs e)
         {
+            object[] args = (object[])e.Argument;
 
             #region " Enhance current image "
             if ((bEnhanceSingle) || (bEnhanceAll))
@@ -86,7 +88,7 @@ namespace PhotoBooster
                     {
                         // A load failure ends the worker without a result, so the previews keep
                         // their current picture.
-                        oImgProcess.LoadFromFile(sCurImagePath, out iImageFormat);
+                        oImgProcess.LoadFromFile((string)args[0], out iImageFormat);
 
                     }
                     catch
@@ -99,7 +101,7 @@ namespace PhotoBooster
                     }
                     
                     // Das Bild ggf. drehen 
-                    switch (iCurAngle)
+                    switch ((int)args[1])
                     {
                         // Kein rotation
                         case 0:
@@ -278,12 +280,13 @@ namespace PhotoBooster
 
 
                     // Bild für die WPF erstellen, hier im Speicher
-                    System.Windows.Media.PixelFormat pf = System.Windows.Media.PixelFormats.Bgr32;
+                    // The rows hold 3 bytes a pixel for RGB8 and 4 for RGBA8, so the format follows.
+                    System.Windows.Media.PixelFormat pf = (iBitsPerPixel == 24) ? System.Windows.Media.PixelFormats.Bgr24 : System.Windows.Media.PixelFormats.Bgr32;
                     int width = iWidth;
                     int height = iHeight;
 
-                    // For Bgr32 the stride is (width × 32 + 7) / 8, for example (1000 × 32 + 7) /
-                    // 8 = 4000 bytes.
+                    // The stride is (width × bits + 7) / 8, for example 4000 bytes for 1000 pixels
+                    // of Bgr32 and 3000 of Bgr24.
                     int rawStride = (width * pf.BitsPerPixel + 7) / 8;
 
 
@@ -363,7 +366,7 @@ namespace PhotoBooster
                     // Zu bearbeitendes Bild laden
                     try
                     {
-                        oImgProcess.LoadFromFile(sCurImagePath, out iImageFormat);
+                        oImgProcess.LoadFromFile((string)args[0], out iImageFormat);
 
                     }
                     catch
@@ -376,7 +379,7 @@ namespace PhotoBooster
                     }
 
                     // Das Bild ggf. drehen 
-                    switch (iCurAngle)
+                    switch ((int)args[1])
                     {
                         // Kein rotation
                         case 0:
@@ -456,7 +459,7 @@ namespace PhotoBooster
 
 
                     // Bild für die WPF erstellen, hier im Speicher
-                    System.Windows.Media.PixelFormat pf = System.Windows.Media.PixelFormats.Bgr32;
+                    System.Windows.Media.PixelFormat pf = (iBitsPerPixel == 24) ? System.Windows.Media.PixelFormats.Bgr24 : System.Windows.Media.PixelFormats.Bgr32;
                     int width = iWidth;
                     int height = iHeight;
 

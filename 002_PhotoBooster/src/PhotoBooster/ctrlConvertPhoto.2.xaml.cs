@@ -297,8 +297,8 @@ namespace PhotoBooster
         private void imgSplitOriginal_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
             refPoint = Mouse.GetPosition(null);
-            hInitOffset = this.scrollSplitPreview.HorizontalOffset;
-            vInitOffset = this.scrollSplitPreview.VerticalOffset;
+            hInitOffset = this.scrollSplitOriginal.HorizontalOffset;
+            vInitOffset = this.scrollSplitOriginal.VerticalOffset;
             e.Handled = true;
         }
 
@@ -933,7 +933,7 @@ namespace PhotoBooster
             // The last image folder from the registry is the first choice. sLastFileDir, from the
             // last multi-file add, overrides it when that folder still exists.
             imgFilter.InitialDirectory = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
-                                @"LastImagePath", Environment.SpecialFolder.MyPictures) as string;
+                                @"LastImagePath", Environment.GetFolderPath(Environment.SpecialFolder.MyPictures)) as string;
 
             if (sLastFileDir != null)
             {
@@ -970,7 +970,7 @@ namespace PhotoBooster
 
             imgFilter.Multiselect = true;
             imgFilter.InitialDirectory = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
-                                @"LastImagePath", Environment.SpecialFolder.MyPictures) as string;
+                                @"LastImagePath", Environment.GetFolderPath(Environment.SpecialFolder.MyPictures)) as string;
 
             if (sLastFileDir != null)
             {

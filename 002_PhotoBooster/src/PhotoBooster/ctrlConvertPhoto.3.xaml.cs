@@ -194,7 +194,7 @@ namespace PhotoBooster {
 				string[] fileNames = e.Data.GetData(DataFormats.FileDrop, true) as string[];
 				foreach (string fileName in fileNames)
 				{
-					if (File.Exists(fileName) && stdFileFilter.ToUpperInvariant().Contains(System.IO.Path.GetExtension(fileName).ToUpperInvariant()))
+					if (File.Exists(fileName) && System.IO.Path.GetExtension(fileName).Length > 0 && stdFileFilter.ToUpperInvariant().Contains(System.IO.Path.GetExtension(fileName).ToUpperInvariant()))
 					{
 						bDragable = true;
 						break;
@@ -217,7 +217,7 @@ namespace PhotoBooster {
 			string[] fileNames = e.Data.GetData(DataFormats.FileDrop, true) as string[];
 			foreach (string fileName in fileNames)
 			{
-				if (stdFileFilter.ToUpperInvariant().Contains(System.IO.Path.GetExtension(fileName).ToUpperInvariant()))
+				if (System.IO.Path.GetExtension(fileName).Length > 0 && stdFileFilter.ToUpperInvariant().Contains(System.IO.Path.GetExtension(fileName).ToUpperInvariant()))
 				{
 					// Remembers the dropped file's folder under the current user's registry key.
 					Registry.SetValue(@"HKEY_CURRENT_USER\" + mainWindow.g_sAppRegKey + "\\Photo", "LastImagePath", Path.GetDirectoryName(fileName), RegistryValueKind.String);

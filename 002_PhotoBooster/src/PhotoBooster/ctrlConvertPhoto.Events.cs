@@ -44,8 +44,8 @@ namespace PhotoBooster
                     // the view shows the items in source order, with no sort or filter.
                     PhotoFileListData.PhotoFileListItem item = (listViewPhoto.ItemsSource as ObservableCollection<PhotoFileListData.PhotoFileListItem>)[iCurIndex];
 
-                    // bgPreview_DoWork reads sCurImagePath and iCurAngle, so both must be set
-                    // before the previews start below.
+                    // The previews started below take sCurImagePath and iCurAngle with them, so
+                    // both must be set first.
                     sCurImagePath = item.FileLink;
 
                     String sFileName = Path.GetFileName(sCurImagePath);
@@ -375,12 +375,13 @@ namespace PhotoBooster
                     {
                         try
                         {
-                            System.Drawing.Image exifImage = System.Drawing.Image.FromFile(item.FileLink);
-
-                            item.FileResolution = exifImage.Width.ToString() + " x " + exifImage.Height.ToString();
-                            item.nWidth = exifImage.Width;
-                            item.nHeight = exifImage.Height;
-                            ReadExifData(exifImage.PropertyItems, item);
+                            using (System.Drawing.Image exifImage = System.Drawing.Image.FromFile(item.FileLink))
+                            {
+                                item.FileResolution = exifImage.Width.ToString() + " x " + exifImage.Height.ToString();
+                                item.nWidth = exifImage.Width;
+                                item.nHeight = exifImage.Height;
+                                ReadExifData(exifImage.PropertyItems, item);
+                            }
 
                             item.ExifLoaded = true;
                         }
@@ -880,7 +881,7 @@ namespace PhotoBooster
                     // Cleared so the completion handler reports only errors from this run.
                     sErrorMsgPreview = null;
                     //******************
-                    bgPreview.RunWorkerAsync();
+                    bgPreview.RunWorkerAsync(new object[] { sCurImagePath, iCurAngle });
                     //******************
                 }
             }
@@ -893,8 +894,10 @@ namespace PhotoBooster
         //-----------------------------------------------------
         private void bgPreview_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
         {
-            // Runs on a BackgroundWorker thread. It reads sCurImagePath and iCurAngle, which the
-            // UI thread can change mid-run, and returns a frozen BitmapSource through e.Result.
+            // Runs on a BackgroundWorker thread. It gets the path and angle as they were at the
+            // start, since the UI thread can change the fields mid-run, and returns a frozen
+            // BitmapSource through e.Result.
+            object[] args = (object[])e.Argument;
             HDX4ImageProcessorLoader libLoader = null;
             LibPPImageProcessor.CPPImageProcessor libObj = null;
             LibPPImageProcessor.IPPImageRotation rotator = null;
@@ -922,7 +925,7 @@ namespace PhotoBooster
                 try
                 {
                     LibPPImageProcessor.EVPLImageFileFormat fileFormat;
-                    img1.LoadFromFile(sCurImagePath, out fileFormat);
+                    img1.LoadFromFile((string)args[0], out fileFormat);
                 }
                 catch
                 {
@@ -932,7 +935,7 @@ namespace PhotoBooster
                 }
                 // At 90, 180 and 270, img1 is rotated into img2, and img1 then points at the
                 // rotated image. Any other angle, 0 included, leaves it as loaded.
-                switch (iCurAngle)
+                switch ((int)args[1])
                 {
                     case 90:
                         rotator.SetWorkMode(LibPPImageProcessor.EVPImageRotationMode.VPROTATIONMODE_CLOCKWISE_90_DEGREE);
@@ -988,11 +991,12 @@ namespace PhotoBooster
                 pinnedHandle.Free();
 
                 byte[] data = memStream.ToArray();
-                PixelFormat pxlFormat = PixelFormats.Bgr32;
+                // The rows hold 3 bytes a pixel for RGB8 and 4 for RGBA8, so the format follows.
+                PixelFormat pxlFormat = (bpp == 24) ? PixelFormats.Bgr24 : PixelFormats.Bgr32;
                 int height = iHeight;
                 int width = iWidth;
                 // The stride is rounded up to whole bytes. Width 1000 at 32 bits gives (32000 + 7)
-                // / 8 = 4000, the same row length the copy above writes for BGRX.
+                // / 8 = 4000, and at 24 bits 3000, the same row length the copy above writes.
                 int rawStride = (width * pxlFormat.BitsPerPixel + 7) / 8;
                 // At 96 dpi, WPF shows one image pixel per device-independent unit.
                 BitmapSource svrSource = BitmapSource.Create(width, height, 96, 96, pxlFormat, null, data, rawStride);
@@ -1091,7 +1095,7 @@ namespace PhotoBooster
                     iCurPreviewIndex = listViewPhotoCount;
                     sErrorMsgEnhance = null;
                     //******************
-                    bgEnhance.RunWorkerAsync();
+                    bgEnhance.RunWorkerAsync(new object[] { sCurImagePath, iCurAngle });
                     //******************
                 }
             }

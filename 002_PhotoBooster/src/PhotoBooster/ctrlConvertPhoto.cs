@@ -290,7 +290,7 @@ namespace PhotoBooster
         {
             // All values live under HKCU in the "Photo" subkey of the application key.
             String stdTitle = mainWindow.g_sAppRegKey + "\\Photo";
-            RegistryKey rkPhoto;
+            RegistryKey rkPhoto = null;
             try
             {
                 // A missing key gives null and a missing value fails the int cast. Either one
@@ -346,6 +346,7 @@ namespace PhotoBooster
             {
                 // CreateSubKey opens the key if it already exists. Writing the current state means
                 // the next start finds every value.
+                if (rkPhoto != null) rkPhoto.Close();
                 rkPhoto = Registry.CurrentUser.CreateSubKey(stdTitle);
                 if (this.comboOutput.SelectedIndex == 0) this.btnProfile1_Click(null, null);
                 if (this.comboOutput.SelectedIndex == 1) this.btnProfile2_Click(null, null);
@@ -386,12 +387,14 @@ namespace PhotoBooster
                     rkPhoto.SetValue("AutoColor", 0, Microsoft.Win32.RegistryValueKind.DWord);
                 rkPhoto.SetValue("Path", this.TextboxConvertPath.Text);
             }
+            rkPhoto.Close();
             try
             {
                 // Read in separate try blocks so a missing entry leaves only that field null and
                 // does not disturb the rest.
                 rkPhoto = Registry.CurrentUser.OpenSubKey(stdTitle);
                 this.sLastFileDir = (string)rkPhoto.GetValue("LastFilePath");
+                rkPhoto.Close();
             }
             catch
             {
@@ -401,6 +404,7 @@ namespace PhotoBooster
             {
                 rkPhoto = Registry.CurrentUser.OpenSubKey(stdTitle);
                 this.sLastFolderDir = (string)rkPhoto.GetValue("LastFolderPath");
+                rkPhoto.Close();
             }
             catch
             {
@@ -459,6 +463,7 @@ namespace PhotoBooster
             {
                 rkPhoto.SetValue("LastFolderPath", this.sLastFolderDir);
             }
+            rkPhoto.Close();
         }
 
 

@@ -125,6 +125,8 @@ namespace PhotoBooster
                 // Values applied before the failing read stay on screen, and every value listed
                 // here is overwritten, including ones that read fine. The text box's current text
                 // becomes the stored custom string.
+                rk.SetValue("Format", comboFormat.SelectedIndex, RegistryValueKind.DWord);
+                rk.SetValue("Jpeg", jpegQualitySlider.Value, RegistryValueKind.DWord);
                 rk.SetValue("AudioSignal", 0, RegistryValueKind.DWord);
                 rk.SetValue("KeepDate", 0, RegistryValueKind.DWord);
                 rk.SetValue("UseSourceFolder", 1, RegistryValueKind.DWord);
@@ -135,7 +137,7 @@ namespace PhotoBooster
                 rk.SetValue("UseBlackBorder", 1, RegistryValueKind.DWord);
                 rk.SetValue("UseWhiteBorder", 0, RegistryValueKind.DWord);
             }
-
+            rk.Close();
         }
 
 
@@ -270,7 +272,7 @@ namespace PhotoBooster
             {
                 rk.SetValue("UseWhiteBorder", 0, RegistryValueKind.DWord);
             }
-
+            rk.Close();
 
         }
 

@@ -158,7 +158,7 @@ namespace PhotoBooster
             try
             {
                 lImage = ((this.cmbDevices.SelectedItem as ComboBoxItem).Tag as CapDev.CaptureDevice).Capture();
-                lImage.Save(sFile, System.Drawing.Imaging.ImageFormat.Jpeg);
+                using (lImage) lImage.Save(sFile, System.Drawing.Imaging.ImageFormat.Jpeg);
                 this.mainWindow.sCameraFile = sFile;
             }
             catch

@@ -69,42 +69,42 @@ namespace Ralbevel.Localization
             String sResourceName = thisExe.GetName().Name + ".g.resources";
             Stream stream = thisExe.GetManifestResourceStream(sResourceName);
 
-            System.Resources.ResourceReader r = new System.Resources.ResourceReader(stream);
-            foreach(System.Collections.DictionaryEntry d in r)
-            {
-              String sKey = (String)d.Key;
-              if(Regex.IsMatch(sKey, ".xml"))
+            using(System.Resources.ResourceReader r = new System.Resources.ResourceReader(stream))
+              foreach(System.Collections.DictionaryEntry d in r)
               {
-                String sLanguage;
-                Uri resourceUri = new Uri("pack://application:,,,/" + sKey);
-                Stream inputStream = Application.GetResourceStream(resourceUri).Stream;
-
-                XmlDocument doc = new XmlDocument();
-                doc.XmlResolver = null;
-                doc.Load(inputStream);
-
-                // The root element must carry a Language attribute.
-                sLanguage = doc.DocumentElement.Attributes["Language"].Value;
-
-                String sBuffer = sKey;
-                // The culture is the five characters after the last underscore, e.g.
-                // "translation/app_de-de.xml" gives "de-de".
-                String sTranslationLanguage = sBuffer.Substring(sBuffer.LastIndexOf("_") + 1, 5);
-                // A file is listed only if Language names a known culture and matches the file
-                // name, ignoring case.
-                if(!CultureInfo.GetCultures(CultureTypes.AllCultures).Any(c => c.Name.Equals(sLanguage)))
+                String sKey = (String)d.Key;
+                if(Regex.IsMatch(sKey, @"\.xml$"))
                 {
-                  continue;
-                }
+                  String sLanguage;
+                  Uri resourceUri = new Uri("pack://application:,,,/" + sKey);
+                  Stream inputStream = Application.GetResourceStream(resourceUri).Stream;
 
-                if(String.Compare(sTranslationLanguage, sLanguage, true) != 0)
-                {
-                  continue;
-                }
+                  XmlDocument doc = new XmlDocument();
+                  doc.XmlResolver = null;
+                  using(inputStream) doc.Load(inputStream);
 
-                languages.Add(new CultureInfo(sLanguage));
+                  // The root element must carry a Language attribute.
+                  sLanguage = doc.DocumentElement.Attributes["Language"].Value;
+
+                  String sBuffer = sKey;
+                  // The culture is the five characters after the last underscore, e.g.
+                  // "translation/app_de-de.xml" gives "de-de".
+                  String sTranslationLanguage = sBuffer.Substring(sBuffer.LastIndexOf("_") + 1, 5);
+                  // A file is listed only if Language names a known culture and matches the file
+                  // name, ignoring case.
+                  if(!CultureInfo.GetCultures(CultureTypes.AllCultures).Any(c => c.Name.Equals(sLanguage)))
+                  {
+                    continue;
+                  }
+
+                  if(String.Compare(sTranslationLanguage, sLanguage, true) != 0)
+                  {
+                    continue;
+                  }
+
+                  languages.Add(new CultureInfo(sLanguage));
+                }
               }
-            }
             return;
           }
           // Files on disk must follow the "<executing assembly>_xx-xx.xml" naming.

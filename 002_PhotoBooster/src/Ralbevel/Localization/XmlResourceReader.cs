@@ -128,12 +128,12 @@ namespace Ralbevel.Localization
 
         if (stream != null)
         {
-          StreamReader sr = new StreamReader(stream);
-          if (sr != null)
-          {
-            String content = sr.ReadToEnd();
-            xml = XDocument.Parse(content);
-          }
+          using (StreamReader sr = new StreamReader(stream))
+            if (sr != null)
+            {
+              String content = sr.ReadToEnd();
+              xml = XDocument.Parse(content);
+            }
         }
       }
       else
