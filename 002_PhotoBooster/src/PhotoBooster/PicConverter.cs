@@ -278,8 +278,8 @@ namespace PhotoBooster
 						// loaded pixels, turned a quarter at 90 and 270, so their size is used.
 						int nExifWidth = m_nWidth;
 						int nExifHeight = m_nHeight;
-						if (m_bKeepSize == true) img.GetSize(out nExifWidth, out nExifHeight);
 						if (m_bKeepSize == true && (m_iAngle == 90 || m_iAngle == 270)) img.GetSize(out nExifHeight, out nExifWidth);
+						else if (m_bKeepSize == true) img.GetSize(out nExifWidth, out nExifHeight);
 						exif.SetTag(LibPPImageProcessor.EVPLEXIF22Tag.EVPL_EXIF_TAG_PIXELXDIMENSION, nExifWidth);
 						exif.SetTag(LibPPImageProcessor.EVPLEXIF22Tag.EVPL_EXIF_TAG_PIXELYDIMENSION, nExifHeight);
 						exif.SetTag(LibPPImageProcessor.EVPLEXIF22Tag.EVPL_EXIF_TAG_THMIMG_PIXELXDIMENSION, m_nWidth);
