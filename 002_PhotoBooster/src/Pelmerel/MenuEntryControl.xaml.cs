@@ -24,11 +24,11 @@ namespace Pelmerel
         /// <summary>
         /// Holds an AinetMenuType as an int and tells SetMenuLanguage which menu to look up.
         /// </summary>
-        int v;
+        int contextID;
         public int ContextID
         {
-            get { return v; }
-            set { v = value; }
+            get { return contextID; }
+            set { contextID = value; }
         }
         public void SetText(String sText)
         {

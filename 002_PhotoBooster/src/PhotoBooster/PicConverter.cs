@@ -166,9 +166,9 @@ namespace PhotoBooster
 			string name = targetInfo.Name.Remove(targetInfo.Name.LastIndexOf("."));
 			// The custom suffix goes before the extension, e.g. "a" plus "_s" gives "a_s.jpg".
 			if (m_sCustom != null) name += m_sCustom;
-			string debuggggg = path + name + targetInfo.Extension;
+			string targetPath = path + name + targetInfo.Extension;
 
-			System.IO.FileInfo fi = new System.IO.FileInfo(debuggggg);
+			System.IO.FileInfo fi = new System.IO.FileInfo(targetPath);
 			if (!m_bOverwrite)
 			{
 				// When not overwriting, numbered names are tried until one is free: "a.jpg", then
@@ -177,13 +177,13 @@ namespace PhotoBooster
 				while (fi.Exists)
 				{
 					count++;
-					debuggggg = path + name + string.Format("_{0:0000}", count) + targetInfo.Extension;
-					fi = new System.IO.FileInfo(debuggggg);
+					targetPath = path + name + string.Format("_{0:0000}", count) + targetInfo.Extension;
+					fi = new System.IO.FileInfo(targetPath);
 				}
 			}
 			// The chosen name is stored before the worker starts, so the progress text and the
 			// save use the same file.
-			m_sTargetPath = debuggggg;
+			m_sTargetPath = targetPath;
 
 
 			bgPicConverter = new BackgroundWorker();
@@ -216,20 +216,20 @@ namespace PhotoBooster
 			LibPPImageProcessor.IPPImage2 img2;
 			LibPPImageProcessor.IPPImage2 img_rot;
 
-			HDX4ImageProcessorLoader x;
+			HDX4ImageProcessorLoader loader;
 			try
 			{
-				x = new HDX4ImageProcessorLoader(true);
-				NaturalEnhancer = x.GetImageEnhancer();
+				loader = new HDX4ImageProcessorLoader(true);
+				NaturalEnhancer = loader.GetImageEnhancer();
 
-				HDX4 = x.GetHDX4ImageProcessorObject();
-				Resizer = x.GetResizer();
-				Rotator = x.GetImageRotator();
+				HDX4 = loader.GetHDX4ImageProcessorObject();
+				Resizer = loader.GetResizer();
+				Rotator = loader.GetImageRotator();
 				// Three separate images: source, resize target and rotation target, so no step
 				// writes into its own input.
-				img = x.GetImage2(HDX4);
-				img2 = x.GetImage2(HDX4);
-				img_rot = x.GetImage2(HDX4);
+				img = loader.GetImage2(HDX4);
+				img2 = loader.GetImage2(HDX4);
+				img_rot = loader.GetImage2(HDX4);
 			}
 			catch
 			{

@@ -798,7 +798,7 @@ namespace PhotoBooster
 
 
             // Skalierungsmethode
-            int bAntiAliasing = comboScaling.SelectedIndex + 1;
+            int nResizeMethod = comboScaling.SelectedIndex + 1;
 
 
             // JPEG Qualität
@@ -845,7 +845,7 @@ namespace PhotoBooster
 
 
             // Objektinstanzierung
-            PicConverter conv = new PicConverter(this, photoItem.FileLink, sTargetFile, bEnhanceValue, iEnhanceValue, bAutoColor, iNewWidth, iNewHeight, bAntiAliasing, iJpegQuality, extension,
+            PicConverter conv = new PicConverter(this, photoItem.FileLink, sTargetFile, bEnhanceValue, iEnhanceValue, bAutoColor, iNewWidth, iNewHeight, nResizeMethod, iJpegQuality, extension,
                                                   m_nPseudoProgress, bChangeDisplaysize, bBlackBorders, bCutImg, bStretchImage, iRotateAngle, bUseWhiteBorders, bUseOriginalFilename, sFileAddString, mainWindow.g_sAppTitle);
 
             // Prozess starten
@@ -1172,7 +1172,7 @@ namespace PhotoBooster
 
 
                 // Bilder gleich mitskalieren?
-                int bAntiAliasing = comboScaling.SelectedIndex + 1;
+                int nResizeMethod = comboScaling.SelectedIndex + 1;
 
 
                 // JPEG Qualität
@@ -1256,7 +1256,7 @@ namespace PhotoBooster
 
 
                 // Objektinstanzierung
-                PicConverter conv = new PicConverter(this, photoItem.FileLink, sTargetFile, bEnhanceValue, iEnhanceValue, bAutoColor, iNewWidth, iNewHeight, bAntiAliasing, iJpegQuality, extension,
+                PicConverter conv = new PicConverter(this, photoItem.FileLink, sTargetFile, bEnhanceValue, iEnhanceValue, bAutoColor, iNewWidth, iNewHeight, nResizeMethod, iJpegQuality, extension,
                                                       m_nPseudoProgress, bChangeDisplaysize, bBlackBorders, bCutImg, bStretchImage, iRotateAngle, bUseWhiteBorders, bUseOriginalFilename, sFileAddString, mainWindow.g_sAppTitle);
 
                 // Prozess starten

@@ -855,16 +855,16 @@ namespace PhotoBooster
 
             // Starts bgPreview for the selected photo. Nothing happens when nothing is selected or
             // the list is empty.
-            int listViewPhotoCount = -1;
+            int iSelIndex = -1;
 
             try
             {
-                listViewPhotoCount = listViewPhoto.SelectedIndex;
+                iSelIndex = listViewPhoto.SelectedIndex;
             }
             catch
             { return; }
 
-            if (listViewPhotoCount < 0)
+            if (iSelIndex < 0)
                 return;
 
             if (listViewPhoto.Items.Count > 0)
@@ -877,7 +877,7 @@ namespace PhotoBooster
                     gridWorking.Visibility = Visibility.Visible;
                     // iCurPreviewIndex is shared with EnhancePreview; both set it to the current
                     // selection.
-                    iCurPreviewIndex = listViewPhotoCount;
+                    iCurPreviewIndex = iSelIndex;
                     // Cleared so the completion handler reports only errors from this run.
                     sErrorMsgPreview = null;
                     //******************
@@ -1050,16 +1050,16 @@ namespace PhotoBooster
 
             // Starts bgEnhance for the selected photo, under the same conditions as
             // OriginalPreview.
-            int listViewPhotoCount = -1;
+            int iSelIndex = -1;
 
             try
             {
-                listViewPhotoCount = listViewPhoto.SelectedIndex;
+                iSelIndex = listViewPhoto.SelectedIndex;
             }
             catch
             { return; }
 
-            if (listViewPhotoCount < 0)
+            if (iSelIndex < 0)
                 return;
 
             if (listViewPhoto.Items.Count > 0)
@@ -1092,7 +1092,7 @@ namespace PhotoBooster
                     bAutoOptimize = false;
                     if (checkAutoOptimize.IsChecked == true) bAutoOptimize = true;
 
-                    iCurPreviewIndex = listViewPhotoCount;
+                    iCurPreviewIndex = iSelIndex;
                     sErrorMsgEnhance = null;
                     //******************
                     bgEnhance.RunWorkerAsync(new object[] { sCurImagePath, iCurAngle });

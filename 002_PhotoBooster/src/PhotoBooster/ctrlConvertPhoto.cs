@@ -29,7 +29,7 @@ namespace PhotoBooster
     public partial class ctrlConvertPhoto : UserControl
     {
         //creation of the Common Object DLL class factory
-        #region dusel
+        #region class factory
 
         /// <summary>
         /// PreserveSig = false turns a failing HRESULT into a thrown exception instead of a return
@@ -43,7 +43,7 @@ namespace PhotoBooster
             CLSCTX dwClsContext,
             IntPtr pServerInfo,
             [In, MarshalAs(UnmanagedType.LPStruct)]Guid riid);
-        #endregion dusel
+        #endregion class factory
 
         #region declarations
         /// <summary>

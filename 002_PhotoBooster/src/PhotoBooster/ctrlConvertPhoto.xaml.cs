@@ -30,28 +30,28 @@ namespace PhotoBooster {
                 System.IO.FileInfo[] files = directoryInfo.GetFiles("*.xml");
                 System.IO.FileInfo[] array = files;
                 foreach (System.IO.FileInfo fileInfo in array) {
-                    string text3 = text + fileInfo.Name;
+                    string profileFile = text + fileInfo.Name;
                     System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
                     // With no resolver, the document does not fetch external DTDs or entities
                     // while loading.
                     xmlDocument.XmlResolver = null;
-                    xmlDocument.Load(text3);
+                    xmlDocument.Load(profileFile);
                     System.Xml.XmlElement documentElement = xmlDocument.DocumentElement;
                     // Every profile root must carry an sName attribute. A missing one makes
                     // xmlNode null, throws on the next line and ends the loop.
                     System.Xml.XmlNode xmlNode = documentElement.SelectSingleNode("@sName");
-                    string text4 = xmlNode.Value;
+                    string profileName = xmlNode.Value;
                     try {
                         // sName is used as a translation key. If the lookup throws, the raw
                         // attribute value stays as the caption.
-                        string text5 = text4 ?? "";
-                        text4 = Ralbevel.Localization.TranslationManager.Instance.GetString(text5);
+                        string text5 = profileName ?? "";
+                        profileName = Ralbevel.Localization.TranslationManager.Instance.GetString(text5);
                     }
                     catch {
                     }
                     System.Windows.Controls.ComboBoxItem comboBoxItem = new System.Windows.Controls.ComboBoxItem {
-                        Content = text4,
-                        Tag = text3
+                        Content = profileName,
+                        Tag = profileFile
                     };
                     this.comboOutput.Items.Add(comboBoxItem);
                 }
@@ -62,11 +62,11 @@ namespace PhotoBooster {
                 // index with no such named pair, so any further profiles exist only in
                 // comboOutput.
                 for (int j = 0; j < this.comboOutput.Items.Count; j = checked(j + 1)) {
-                    int num = checked(j + 1);
-                    string name = "btnProfile" + num.ToString();
-                    string name2 = "txtProfile" + num.ToString();
-                    System.Windows.Controls.Button button = base.FindName(name) as System.Windows.Controls.Button;
-                    System.Windows.Controls.TextBlock textBlock = base.FindName(name2) as System.Windows.Controls.TextBlock;
+                    int profileNumber = checked(j + 1);
+                    string buttonName = "btnProfile" + profileNumber.ToString();
+                    string textBlockName = "txtProfile" + profileNumber.ToString();
+                    System.Windows.Controls.Button button = base.FindName(buttonName) as System.Windows.Controls.Button;
+                    System.Windows.Controls.TextBlock textBlock = base.FindName(textBlockName) as System.Windows.Controls.TextBlock;
                     if (button == null || textBlock == null) {
                         break;
                     }
@@ -93,11 +93,11 @@ namespace PhotoBooster {
         /// </summary>
         private void LoadPhotoProfile() {
             if (this.comboOutput.Items.Count > 0) {
-                string text = (string)(this.comboOutput.Items[this.comboOutput.SelectedIndex] as System.Windows.Controls.ComboBoxItem).Tag;
-                if (text != null) {
+                string profileFile = (string)(this.comboOutput.Items[this.comboOutput.SelectedIndex] as System.Windows.Controls.ComboBoxItem).Tag;
+                if (profileFile != null) {
                     System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
                     xmlDocument.XmlResolver = null;
-                    xmlDocument.Load(text);
+                    xmlDocument.Load(profileFile);
                     System.Xml.XmlElement documentElement = xmlDocument.DocumentElement;
                     System.Xml.XmlNode xmlNode = documentElement.SelectSingleNode("@iEnhanceOffset");
                     string text2 = xmlNode.Value;
@@ -112,22 +112,22 @@ namespace PhotoBooster {
                     // Each attribute of format becomes one format entry, in attribute order. Only
                     // the values are used; the attribute names do not matter.
                     System.Xml.XmlElement xmlElement = (System.Xml.XmlElement)documentElement.SelectSingleNode("format");
-                    string text3 = null;
+                    string format = null;
                     for (int i = 0; i < xmlElement.Attributes.Count; i = checked(i + 1)) {
-                        text3 = xmlElement.Attributes[i].Value;
+                        format = xmlElement.Attributes[i].Value;
                         // Three separate items are created because a WPF element can have only one
                         // logical parent. Adding the same ComboBoxItem to a second combo would
                         // throw.
                         System.Windows.Controls.ComboBoxItem comboBoxItem = new System.Windows.Controls.ComboBoxItem {
-                            Content = text3
+                            Content = format
                         };
                         System.Windows.Controls.ComboBoxItem comboBoxItem2 = new System.Windows.Controls.ComboBoxItem {
-                            Content = text3
+                            Content = format
                         };
                         System.Windows.Controls.ComboBoxItem comboBoxItem3 = new System.Windows.Controls.ComboBoxItem {
-                            Content = text3
+                            Content = format
                         };
-                        if (text3 != null) {
+                        if (format != null) {
                             this.comboFormat.Items.Add(comboBoxItem);
                             this.mainWindow.ucBatchProcessing.comboFormat.Items.Add(comboBoxItem2);
                             this.mainWindow.ucSettings.comboFormat.Items.Add(comboBoxItem3);
@@ -137,43 +137,43 @@ namespace PhotoBooster {
                     this.comboFormat.SelectedIndex = 0;
                     this.mainWindow.ucBatchProcessing.comboFormat.SelectedIndex = 0;
                     this.mainWindow.ucSettings.comboFormat.SelectedIndex = 0;
-                    System.Xml.XmlNode xmlNode2 = documentElement.SelectSingleNode("@iMinJpegQuality");
-                    string text4 = xmlNode2.Value;
-                    int num = System.Convert.ToInt32(text4, 10);
-                    System.Xml.XmlNode xmlNode3 = documentElement.SelectSingleNode("@iMaxJpegQuality");
-                    string text5 = xmlNode3.Value;
-                    int num2 = System.Convert.ToInt32(text5, 10);
+                    System.Xml.XmlNode minJpegQualityNode = documentElement.SelectSingleNode("@iMinJpegQuality");
+                    string text4 = minJpegQualityNode.Value;
+                    int minJpegQuality = System.Convert.ToInt32(text4, 10);
+                    System.Xml.XmlNode maxJpegQualityNode = documentElement.SelectSingleNode("@iMaxJpegQuality");
+                    string text5 = maxJpegQualityNode.Value;
+                    int maxJpegQuality = System.Convert.ToInt32(text5, 10);
                     // Only the settings slider is moved to the new maximum. The batch slider keeps
                     // its current Value, which the slider itself clamps into the new range.
-                    this.mainWindow.ucSettings.jpegQualitySlider.Minimum = num;
-                    this.mainWindow.ucBatchProcessing.jpegQualitySlider.Minimum = num;
-                    this.mainWindow.ucSettings.jpegQualitySlider.Maximum = num2;
-                    this.mainWindow.ucBatchProcessing.jpegQualitySlider.Maximum = num2;
-                    this.mainWindow.ucSettings.jpegQualitySlider.Value = num2;
+                    this.mainWindow.ucSettings.jpegQualitySlider.Minimum = minJpegQuality;
+                    this.mainWindow.ucBatchProcessing.jpegQualitySlider.Minimum = minJpegQuality;
+                    this.mainWindow.ucSettings.jpegQualitySlider.Maximum = maxJpegQuality;
+                    this.mainWindow.ucBatchProcessing.jpegQualitySlider.Maximum = maxJpegQuality;
+                    this.mainWindow.ucSettings.jpegQualitySlider.Value = maxJpegQuality;
                     try {
                         this.comboSize.Items.Clear();
                     }
                     catch {
                     }
-                    System.Xml.XmlNode xmlNode4 = documentElement.SelectSingleNode("resolution");
+                    System.Xml.XmlNode resolutionNode = documentElement.SelectSingleNode("resolution");
                     string text6 = null;
                     // Each child of resolution becomes one size entry, in document order.
                     // comboSize index i therefore matches resolution.ChildNodes[i], and
                     // DelSizeFromProfile depends on that match.
-                    foreach (System.Xml.XmlNode xmlNode5 in xmlNode4) {
-                        text6 = xmlNode5.InnerText;
-                        System.Windows.Controls.ComboBoxItem comboBoxItem4 = new System.Windows.Controls.ComboBoxItem();
-                        comboBoxItem4.Content = xmlNode5.InnerText;
-                        this.comboSize.Items.Add(comboBoxItem4);
+                    foreach (System.Xml.XmlNode sizeNode in resolutionNode) {
+                        text6 = sizeNode.InnerText;
+                        System.Windows.Controls.ComboBoxItem sizeItem = new System.Windows.Controls.ComboBoxItem();
+                        sizeItem.Content = sizeNode.InnerText;
+                        this.comboSize.Items.Add(sizeItem);
                     }
                     // Selects the last size. With an empty resolution element this gives -1,
                     // meaning no selection.
                     this.comboSize.SelectedIndex = checked(this.comboSize.Items.Count - 1);
                     // bDefaultResize is optional. "1" checks the box, any other value unchecks it
                     // and shows "-" as the size, and a missing attribute leaves the box as it was.
-                    System.Xml.XmlNode xmlNode6 = documentElement.SelectSingleNode("@bDefaultResize");
-                    if (xmlNode6 != null) {
-                        if (xmlNode6.Value == "1") {
+                    System.Xml.XmlNode defaultResizeNode = documentElement.SelectSingleNode("@bDefaultResize");
+                    if (defaultResizeNode != null) {
+                        if (defaultResizeNode.Value == "1") {
                             this.checkChangeDisplaysize.IsChecked = true;
                         }
                         else {
@@ -192,28 +192,28 @@ namespace PhotoBooster {
         /// </summary>
         private void AddSizeToProfile() {
             if (this.iNewWidth != 0 && this.iNewHeight != 0) {
-                string text = (string)(this.comboOutput.Items[this.comboOutput.SelectedIndex] as System.Windows.Controls.ComboBoxItem).Tag;
-                if (text != null) {
+                string profileFile = (string)(this.comboOutput.Items[this.comboOutput.SelectedIndex] as System.Windows.Controls.ComboBoxItem).Tag;
+                if (profileFile != null) {
                     System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
                     xmlDocument.XmlResolver = null;
-                    xmlDocument.Load(text);
+                    xmlDocument.Load(profileFile);
                     System.Xml.XmlElement documentElement = xmlDocument.DocumentElement;
                     System.Xml.XmlNode xmlNode = documentElement.SelectSingleNode("resolution");
-                    System.Xml.XmlNode xmlNode2 = xmlDocument.CreateNode(System.Xml.XmlNodeType.Element, "WH_SIZE", null);
+                    System.Xml.XmlNode sizeNode = xmlDocument.CreateNode(System.Xml.XmlNodeType.Element, "WH_SIZE", null);
                     // Stored as "W x H". For example, 1920 and 1080 give "1920 x 1080", the same
                     // text later read back as the combo content.
-                    string text2 = string.Concat(new object[] {
+                    string sizeText = string.Concat(new object[] {
                         this.iNewWidth,
                         " x ",
                         this.iNewHeight
                     });
-                    xmlNode2.InnerText = text2;
-                    xmlNode.AppendChild(xmlNode2);
+                    sizeNode.InnerText = sizeText;
+                    xmlNode.AppendChild(sizeNode);
                     // The file is saved before the combo item is added. Both get the new size at
                     // the end, which keeps combo indices aligned with the resolution children.
-                    xmlDocument.Save(text);
+                    xmlDocument.Save(profileFile);
                     System.Windows.Controls.ComboBoxItem comboBoxItem = new System.Windows.Controls.ComboBoxItem {
-                        Content = text2
+                        Content = sizeText
                     };
                     this.comboSize.Items.Add(comboBoxItem);
                     this.comboSize.SelectedIndex = checked(this.comboSize.Items.Count - 1);
@@ -227,18 +227,18 @@ namespace PhotoBooster {
         /// AddSizeToProfile.
         /// </summary>
         private void DelSizeFromProfile() {
-            string text = (string)(this.comboOutput.Items[this.comboOutput.SelectedIndex] as System.Windows.Controls.ComboBoxItem).Tag;
-            if (text != null) {
+            string profileFile = (string)(this.comboOutput.Items[this.comboOutput.SelectedIndex] as System.Windows.Controls.ComboBoxItem).Tag;
+            if (profileFile != null) {
                 System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
                 xmlDocument.XmlResolver = null;
-                xmlDocument.Load(text);
+                xmlDocument.Load(profileFile);
                 System.Xml.XmlElement documentElement = xmlDocument.DocumentElement;
                 System.Xml.XmlNode xmlNode = documentElement.SelectSingleNode("resolution");
                 // SelectedIndex is read here and again at RemoveAt. Nothing may change the
                 // selection between the two, or the file and the list would lose different
                 // entries.
                 xmlNode.RemoveChild(xmlNode.ChildNodes[this.comboSize.SelectedIndex]);
-                xmlDocument.Save(text);
+                xmlDocument.Save(profileFile);
                 this.comboSize.Items.RemoveAt(this.comboSize.SelectedIndex);
                 // After a removal, the last remaining size is selected, or -1 once the list is
                 // empty.

@@ -52,20 +52,20 @@ namespace PhotoBooster
             {
                 System.IntPtr sHwnd = new System.Windows.Interop.WindowInteropHelper(this as Window).Handle;
 
-                Boolean lBool = false;
+                Boolean lAttached = false;
 
                 try
                 {
                     // 640x480 matches the size of pictureBox in the XAML. Any exception during
                     // attach counts as failure.
-                    lBool = ((this.cmbDevices.SelectedItem as ComboBoxItem).Tag as CapDev.CaptureDevice).Attach(640, 480, sHwnd);
+                    lAttached = ((this.cmbDevices.SelectedItem as ComboBoxItem).Tag as CapDev.CaptureDevice).Attach(640, 480, sHwnd);
                 }
                 catch
                 {
-                    lBool = false;
+                    lAttached = false;
                 }
 
-                if (lBool == false)
+                if (lAttached == false)
                 {
                     // A failing message window is ignored so the camera dialog stays usable.
                     try

@@ -30,11 +30,11 @@ namespace PhotoBooster
 
             mainWindow = Application.Current.MainWindow as Window1;
 
-            var AssemblyTranceMarkAttribute = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTrademarkAttribute)) as AssemblyTrademarkAttribute;
-            txtLink.Text = AssemblyTranceMarkAttribute.Trademark;
+            var trademarkAttribute = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTrademarkAttribute)) as AssemblyTrademarkAttribute;
+            txtLink.Text = trademarkAttribute.Trademark;
 
-            var AssemblyTitleAttribute = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTitleAttribute)) as AssemblyTitleAttribute;
-            txtProduct.Text = AssemblyTitleAttribute.Title;
+            var titleAttribute = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyTitleAttribute)) as AssemblyTitleAttribute;
+            txtProduct.Text = titleAttribute.Title;
 
             // take the library version as default
             txtVersionNr.Text = Assembly.GetExecutingAssembly().GetName().Version.ToString();
@@ -44,8 +44,8 @@ namespace PhotoBooster
                 txtVersionNr.Text = mainWindow.sAPPINSTALL_VERSION;   
             }
 
-            var AssemblyCopyrightAttribute = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyCopyrightAttribute)) as AssemblyCopyrightAttribute;
-            txtCopyright.Text = AssemblyCopyrightAttribute.Copyright;
+            var copyrightAttribute = Attribute.GetCustomAttribute(Assembly.GetExecutingAssembly(), typeof(AssemblyCopyrightAttribute)) as AssemblyCopyrightAttribute;
+            txtCopyright.Text = copyrightAttribute.Copyright;
                 
         }
         #endregion
