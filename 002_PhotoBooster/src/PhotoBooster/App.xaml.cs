@@ -24,7 +24,7 @@ namespace PhotoBooster
             catch (System.Exception ex)
             {
                 // every not handeled exception gets reported
-                EMExceptionReporter er = new EMExceptionReporter(ex);
+                new EMExceptionReporter(ex);
             }
         }
 
@@ -47,13 +47,13 @@ namespace PhotoBooster
 
         private static void CurrentDomain_UnhandledException(object sender, UnhandledExceptionEventArgs e)
         {
-            EMExceptionReporter er = new EMExceptionReporter(e.ExceptionObject as Exception);
+            new EMExceptionReporter(e.ExceptionObject as Exception);
         }
 
         private void OnApplicationException(object sender, System.Windows.Threading.DispatcherUnhandledExceptionEventArgs e)
         {
             // process exception
-            EMExceptionReporter er = new EMExceptionReporter(e.Exception);
+            new EMExceptionReporter(e.Exception);
             // Marks the error handled so the application keeps running after the report.
             e.Handled = true;
         }
@@ -65,7 +65,7 @@ namespace PhotoBooster
             // ExceptionObject can be a non-Exception object; then nothing is reported.
             if (ex != null)
             {
-                EMExceptionReporter er = new EMExceptionReporter(ex);
+                new EMExceptionReporter(ex);
             }
         }
 

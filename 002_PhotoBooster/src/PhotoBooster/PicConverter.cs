@@ -424,8 +424,8 @@ namespace PhotoBooster
 								// Reads img, already rotated and enhanced, and writes img2, so the
 								// tags and the save go on img2.
 								Resizer.Resize(
-										(LibPPImageProcessor.IPPImage)img,
-										(LibPPImageProcessor.IPPImage)img2,
+										img,
+										img2,
 										0);
 
 								if (exif != null) img2.SetEXIF(exif);
@@ -438,8 +438,8 @@ namespace PhotoBooster
 						else
 						{
 							Resizer.Resize(
-									(LibPPImageProcessor.IPPImage)img,
-									(LibPPImageProcessor.IPPImage)img2,
+									img,
+									img2,
 									0);
 
 							if (exif != null) img2.SetEXIF(exif);

@@ -174,7 +174,7 @@ namespace PhotoBooster
 
 			if (string.IsNullOrEmpty(sAPPINSTALL_VERSION))
 			{
-				sAPPINSTALL_VERSION = Assembly.GetExecutingAssembly().GetName().Version.ToString(); ;
+				sAPPINSTALL_VERSION = Assembly.GetExecutingAssembly().GetName().Version.ToString();
 			}
 
 			// hook language changed event			
@@ -346,9 +346,7 @@ namespace PhotoBooster
 			// Controls close first, and the online API is shut down while the HWND is still valid
 			// during Closing.
 			CloseControls();
-			WindowInteropHelper host = new WindowInteropHelper(this);
-			IntPtr ptr2 = host.Handle;
-			AshInet2Api.ainet_Shutdown(ptr2);
+			AshInet2Api.ainet_Shutdown(Handle);
 
 		}
 
@@ -824,7 +822,6 @@ namespace PhotoBooster
 			}
 			else
 			{
-				int nClickCount = e.ClickCount;
 				IntPtr hSysMenu = GetSystemMenu(this.Handle, false);
 				if (this.WindowState == WindowState.Normal)
 				{

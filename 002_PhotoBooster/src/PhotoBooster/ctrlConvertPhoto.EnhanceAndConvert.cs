@@ -65,12 +65,12 @@ namespace PhotoBooster
                     oIPPLoader      = new HDX4ImageProcessorLoader(true);
                     oEnhancer       = oIPPLoader.GetImageEnhancer();
                     oIPPClass       = oIPPLoader.GetHDX4ImageProcessorObject();
-                    oResizer        = (IPPResizerFilter)oIPPLoader.GetResizer();
+                    oResizer        = oIPPLoader.GetResizer();
                     oRotate         = oIPPLoader.GetImageRotator();
                     // Two image objects are needed because the rotator writes into a separate
                     // destination image.
-                    oImgProcess     = (IPPImage2)oIPPLoader.GetImage2(oIPPClass);
-                    oRotetedImg     = (IPPImage2)oIPPLoader.GetImage2(oIPPClass);
+                    oImgProcess     = oIPPLoader.GetImage2(oIPPClass);
+                    oRotetedImg     = oIPPLoader.GetImage2(oIPPClass);
                 }
                 catch
                 {
@@ -282,12 +282,10 @@ namespace PhotoBooster
                     // Bild für die WPF erstellen, hier im Speicher
                     // The rows hold 3 bytes a pixel for RGB8 and 4 for RGBA8, so the format follows.
                     System.Windows.Media.PixelFormat pf = (iBitsPerPixel == 24) ? System.Windows.Media.PixelFormats.Bgr24 : System.Windows.Media.PixelFormats.Bgr32;
-                    int width = iWidth;
-                    int height = iHeight;
 
                     // The stride is (width × bits + 7) / 8, for example 4000 bytes for 1000 pixels
                     // of Bgr32 and 3000 of Bgr24.
-                    int rawStride = (width * pf.BitsPerPixel + 7) / 8;
+                    int rawStride = (iWidth * pf.BitsPerPixel + 7) / 8;
 
 
                     BitmapSource bOutput;
@@ -295,7 +293,7 @@ namespace PhotoBooster
                     try
                     {
                         // 96 dpi makes WPF show one image pixel per device-independent unit.
-                        bOutput = BitmapSource.Create(width, height, 96, 96, pf, null, rgb, rawStride);
+                        bOutput = BitmapSource.Create(iWidth, iHeight, 96, 96, pf, null, rgb, rawStride);
                     }
                     catch
                     {
@@ -347,10 +345,10 @@ namespace PhotoBooster
                     oIPPLoader = new HDX4ImageProcessorLoader(true);
                     oEnhancer = oIPPLoader.GetImageEnhancer();
                     oIPPClass = oIPPLoader.GetHDX4ImageProcessorObject();
-                    oResizer = (IPPResizerFilter)oIPPLoader.GetResizer();
+                    oResizer = oIPPLoader.GetResizer();
                     oRotate = oIPPLoader.GetImageRotator();
-                    oImgProcess = (IPPImage2)oIPPLoader.GetImage2(oIPPClass);
-                    oRotetedImg = (IPPImage2)oIPPLoader.GetImage2(oIPPClass);
+                    oImgProcess = oIPPLoader.GetImage2(oIPPClass);
+                    oRotetedImg = oIPPLoader.GetImage2(oIPPClass);
                 }
                 catch
                 {
@@ -460,14 +458,12 @@ namespace PhotoBooster
 
                     // Bild für die WPF erstellen, hier im Speicher
                     System.Windows.Media.PixelFormat pf = (iBitsPerPixel == 24) ? System.Windows.Media.PixelFormats.Bgr24 : System.Windows.Media.PixelFormats.Bgr32;
-                    int width = iWidth;
-                    int height = iHeight;
 
-                    int rawStride = (width * pf.BitsPerPixel + 7) / 8;
+                    int rawStride = (iWidth * pf.BitsPerPixel + 7) / 8;
 
 
                     BitmapSource bOutput;
-                    bOutput = BitmapSource.Create(width, height, 96, 96, pf, null, rgb, rawStride);
+                    bOutput = BitmapSource.Create(iWidth, iHeight, 96, 96, pf, null, rgb, rawStride);
 
 
                     // Unveränderbar machen:
@@ -737,7 +733,7 @@ namespace PhotoBooster
         /// <summary>
         /// Konvertiert den in der ListView ausgewählten Eintrag in die angegebene Zieldatei
         /// </summary>
-        private void ConvertCurrentFile(string filename)
+        private void ConvertCurrentFile(string sTargetFile)
         {
             if (listViewPhoto.Items.Count <= 0) return;
             if ((listViewPhoto.SelectedIndex < 0) || (listViewPhoto.SelectedIndex >= listViewPhoto.Items.Count)) return;
@@ -747,9 +743,6 @@ namespace PhotoBooster
             PhotoFileListData.PhotoFileListItem photoItem = (listViewPhoto.ItemsSource as ObservableCollection<PhotoFileListData.PhotoFileListItem>)[iSelIndex];
 
             if (photoItem == null) return;
-
-            // Zieldatei kommt aus dem Dialog
-            string sTargetFile = filename;
 
             // Größe des Bildes
             string size             = (string)((ComboBoxItem)comboSize.Items[comboSize.SelectedIndex]).Content;
@@ -1352,12 +1345,10 @@ namespace PhotoBooster
             // The file name is taken after the last backslash. With no backslash, LastIndexOf
             // gives -1, the increment makes it 0, and the whole string is kept.
             string sFilename = outputfile.Remove(0, ++iLastCharIdx);
-            int iCurFile = iSelectedCur;
 
             // The line reads like "2 / 5, name.jpg", meaning the current file of all selected
             // ones.
-            txtInfoFile.Text = iCurFile + " / " + iSelectedAll + ", " + sFilename;
-            String sRes = Ralbevel.Localization.TranslationManager.Instance.GetString("IDS_DLG_L0_RESOLUTION");
+            txtInfoFile.Text = iSelectedCur + " / " + iSelectedAll + ", " + sFilename;
 
             // Format auslesen
             txtInfoFormat.Text = (string)((ComboBoxItem)comboFormat.Items[comboFormat.SelectedIndex]).Content;
@@ -1528,7 +1519,6 @@ namespace PhotoBooster
 
 
             // The batch control's target box is kept equal to this one.
-            mainWindow.ucBatchProcessing.TextboxConvertPath.Text = sOutputPath;
             mainWindow.ucBatchProcessing.TextboxConvertPath.Text = sOutputPath;
 
         }

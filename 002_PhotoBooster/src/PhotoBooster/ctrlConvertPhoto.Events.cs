@@ -103,7 +103,7 @@ namespace PhotoBooster
                 foreach (String file in files)
                 {
                     // 필터 확인
-                    String ext = (String)file;
+                    String ext = file;
                     // With no dot, LastIndexOf gives -1, so Remove(0, 0) keeps the whole path and
                     // it is matched as the extension. Example: C:\Pics\a.JPG gives JPG, compared
                     // as jpg.
@@ -248,7 +248,7 @@ namespace PhotoBooster
                 foreach (String file in files)
                 {
                     // 필터 확인
-                    String ext = (String)file;
+                    String ext = file;
                     // Same extension check as in listViewPhotoFiles_Drop; a name with no dot is
                     // compared whole.
                     int posi = ext.LastIndexOf(".");
@@ -993,13 +993,11 @@ namespace PhotoBooster
                 byte[] data = memStream.ToArray();
                 // The rows hold 3 bytes a pixel for RGB8 and 4 for RGBA8, so the format follows.
                 PixelFormat pxlFormat = (bpp == 24) ? PixelFormats.Bgr24 : PixelFormats.Bgr32;
-                int height = iHeight;
-                int width = iWidth;
                 // The stride is rounded up to whole bytes. Width 1000 at 32 bits gives (32000 + 7)
                 // / 8 = 4000, and at 24 bits 3000, the same row length the copy above writes.
-                int rawStride = (width * pxlFormat.BitsPerPixel + 7) / 8;
+                int rawStride = (iWidth * pxlFormat.BitsPerPixel + 7) / 8;
                 // At 96 dpi, WPF shows one image pixel per device-independent unit.
-                BitmapSource svrSource = BitmapSource.Create(width, height, 96, 96, pxlFormat, null, data, rawStride);
+                BitmapSource svrSource = BitmapSource.Create(iWidth, iHeight, 96, 96, pxlFormat, null, data, rawStride);
 
                 // Freeze makes the bitmap usable from the UI thread; without it, reading it in
                 // bgPreview_RunWorkerCompleted would fail because it was created on the worker

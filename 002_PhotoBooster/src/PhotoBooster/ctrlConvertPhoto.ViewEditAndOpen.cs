@@ -10,7 +10,6 @@ using System.Windows.Media;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Text;
 using System.Windows.Threading;
 using PhotoBooster;
 
@@ -790,8 +789,7 @@ namespace PhotoBooster
             {
                 if (item.Id == nPropertyId)
                 {
-                    string sExifData = Encoding.Default.GetString(item.Value).Replace("\0", "");
-                    return sExifData;
+                    return Encoding.Default.GetString(item.Value).Replace("\0", "");
                 }
             }
             return null;

@@ -21,16 +21,14 @@ namespace PhotoBooster {
             // The path of each file is built by plain concatenation, so stdProfilePath is expected
             // to end with a directory separator. Each item's Tag keeps that full path for
             // LoadPhotoProfile, AddSizeToProfile and DelSizeFromProfile.
-            string text = this.stdProfilePath;
-            System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(text);
+            System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(this.stdProfilePath);
             if (!directoryInfo.Exists) {
-                System.Windows.MessageBox.Show(string.Format(Ralbevel.Localization.TranslationManager.Instance.GetString("IDS_MSG_T2_FOLDER_NOT_FOUND"), System.Environment.NewLine, text));
+                System.Windows.MessageBox.Show(string.Format(Ralbevel.Localization.TranslationManager.Instance.GetString("IDS_MSG_T2_FOLDER_NOT_FOUND"), System.Environment.NewLine, this.stdProfilePath));
             }
             else {
                 System.IO.FileInfo[] files = directoryInfo.GetFiles("*.xml");
-                System.IO.FileInfo[] array = files;
-                foreach (System.IO.FileInfo fileInfo in array) {
-                    string profileFile = text + fileInfo.Name;
+                foreach (System.IO.FileInfo fileInfo in files) {
+                    string profileFile = this.stdProfilePath + fileInfo.Name;
                     System.Xml.XmlDocument xmlDocument = new System.Xml.XmlDocument();
                     // With no resolver, the document does not fetch external DTDs or entities
                     // while loading.
@@ -44,8 +42,7 @@ namespace PhotoBooster {
                     try {
                         // sName is used as a translation key. If the lookup throws, the raw
                         // attribute value stays as the caption.
-                        string text5 = profileName ?? "";
-                        profileName = Ralbevel.Localization.TranslationManager.Instance.GetString(text5);
+                        profileName = Ralbevel.Localization.TranslationManager.Instance.GetString(profileName ?? "");
                     }
                     catch {
                     }
@@ -100,8 +97,7 @@ namespace PhotoBooster {
                     xmlDocument.Load(profileFile);
                     System.Xml.XmlElement documentElement = xmlDocument.DocumentElement;
                     System.Xml.XmlNode xmlNode = documentElement.SelectSingleNode("@iEnhanceOffset");
-                    string text2 = xmlNode.Value;
-                    this.iEnhanceOffset = System.Convert.ToInt32(text2, 10);
+                    this.iEnhanceOffset = System.Convert.ToInt32(xmlNode.Value, 10);
                     try {
                         this.comboFormat.Items.Clear();
                         this.mainWindow.ucBatchProcessing.comboFormat.Items.Clear();
@@ -138,11 +134,9 @@ namespace PhotoBooster {
                     this.mainWindow.ucBatchProcessing.comboFormat.SelectedIndex = 0;
                     this.mainWindow.ucSettings.comboFormat.SelectedIndex = 0;
                     System.Xml.XmlNode minJpegQualityNode = documentElement.SelectSingleNode("@iMinJpegQuality");
-                    string text4 = minJpegQualityNode.Value;
-                    int minJpegQuality = System.Convert.ToInt32(text4, 10);
+                    int minJpegQuality = System.Convert.ToInt32(minJpegQualityNode.Value, 10);
                     System.Xml.XmlNode maxJpegQualityNode = documentElement.SelectSingleNode("@iMaxJpegQuality");
-                    string text5 = maxJpegQualityNode.Value;
-                    int maxJpegQuality = System.Convert.ToInt32(text5, 10);
+                    int maxJpegQuality = System.Convert.ToInt32(maxJpegQualityNode.Value, 10);
                     // Only the settings slider is moved to the new maximum. The batch slider keeps
                     // its current Value, which the slider itself clamps into the new range.
                     this.mainWindow.ucSettings.jpegQualitySlider.Minimum = minJpegQuality;
@@ -156,12 +150,10 @@ namespace PhotoBooster {
                     catch {
                     }
                     System.Xml.XmlNode resolutionNode = documentElement.SelectSingleNode("resolution");
-                    string text6 = null;
                     // Each child of resolution becomes one size entry, in document order.
                     // comboSize index i therefore matches resolution.ChildNodes[i], and
                     // DelSizeFromProfile depends on that match.
                     foreach (System.Xml.XmlNode sizeNode in resolutionNode) {
-                        text6 = sizeNode.InnerText;
                         System.Windows.Controls.ComboBoxItem sizeItem = new System.Windows.Controls.ComboBoxItem();
                         sizeItem.Content = sizeNode.InnerText;
                         this.comboSize.Items.Add(sizeItem);

@@ -47,11 +47,9 @@ namespace PhotoBooster
             try
             {
                 // Section GENERAL
-                int val1 = (int)rk.GetValue("AutoMaximize");
-                checkBoxStartMaximized.IsChecked = IntToBool(val1);
+                checkBoxStartMaximized.IsChecked = IntToBool((int)rk.GetValue("AutoMaximize"));
                 
-                int val2 = (int)rk.GetValue("AutoUpdate");
-                checkBoxAutoUpdate.IsChecked = IntToBool(val2);
+                checkBoxAutoUpdate.IsChecked = IntToBool((int)rk.GetValue("AutoUpdate"));
 
             }
             catch
@@ -71,24 +69,18 @@ namespace PhotoBooster
                 comboFormat.SelectedIndex = (int)rk.GetValue("Format");
                 jpegQualitySlider.Value = (int)rk.GetValue("Jpeg");
 
-                int val2 = (int)rk.GetValue("AudioSignal");
-                checkBoxAudioSignal.IsChecked = IntToBool(val2);
+                checkBoxAudioSignal.IsChecked = IntToBool((int)rk.GetValue("AudioSignal"));
 
-                int val3 = (int)rk.GetValue("KeepDate");
-                checkBoxKeepDate.IsChecked = IntToBool(val3);
+                checkBoxKeepDate.IsChecked = IntToBool((int)rk.GetValue("KeepDate"));
 
-                int val4 = (int)rk.GetValue("UseSourceFolder");
-                checkBoxUseSourceFolder.IsChecked = IntToBool(val4);
+                checkBoxUseSourceFolder.IsChecked = IntToBool((int)rk.GetValue("UseSourceFolder"));
 
-                int val5 = (int)rk.GetValue("AddNumber");
-                radioAddNumber.IsChecked = IntToBool(val5);
+                radioAddNumber.IsChecked = IntToBool((int)rk.GetValue("AddNumber"));
 
 
-                int val6 = (int)rk.GetValue("AddCustom");
-                radioAddCustom.IsChecked = IntToBool(val6);
+                radioAddCustom.IsChecked = IntToBool((int)rk.GetValue("AddCustom"));
 
-                int val7 = (int)rk.GetValue("KeepName");
-                radioKeepName.IsChecked = IntToBool(val7);
+                radioKeepName.IsChecked = IntToBool((int)rk.GetValue("KeepName"));
 
                 // A non-string CustomString throws on the cast; this inner catch keeps it from
                 // abandoning the remaining reads.
@@ -98,11 +90,9 @@ namespace PhotoBooster
                 }
                 catch { }
 
-                int val8 = (int)rk.GetValue("UseBlackBorder");
-                radioUseBlackBorder.IsChecked = IntToBool(val8);
+                radioUseBlackBorder.IsChecked = IntToBool((int)rk.GetValue("UseBlackBorder"));
 
-                int val9 = (int)rk.GetValue("UseWhiteBorder");
-                radioUseWhiteBorder.IsChecked = IntToBool(val9);
+                radioUseWhiteBorder.IsChecked = IntToBool((int)rk.GetValue("UseWhiteBorder"));
 
 
                 // A non-string path falls back to My Pictures, and so does an empty one below.

@@ -50,7 +50,7 @@ namespace PhotoBooster
 
             if (this.cmbDevices.SelectedIndex != -1)
             {
-                System.IntPtr sHwnd = new System.Windows.Interop.WindowInteropHelper(this as Window).Handle;
+                System.IntPtr sHwnd = new System.Windows.Interop.WindowInteropHelper(this).Handle;
 
                 Boolean lAttached = false;
 

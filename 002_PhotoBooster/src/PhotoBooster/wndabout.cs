@@ -71,7 +71,7 @@ namespace PhotoBooster
             {
                 this.DragMove();
             }
-            catch (Exception ex) { }
+            catch (Exception) { }
         }
         #endregion
 
@@ -105,7 +105,7 @@ namespace PhotoBooster
             try
             {
                 myProcess.Start();
-            }catch(Exception ex) { }
+            }catch(Exception) { }
         }
         #endregion
     }

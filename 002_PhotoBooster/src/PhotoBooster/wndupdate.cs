@@ -37,7 +37,6 @@ namespace PhotoBooster
       txtUpdateInfo.Text = TranslationManager.Instance.GetString("IDS_DLG_T0_UPDATE_AVAILABLE");   
       btnOK.Visibility = System.Windows.Visibility.Collapsed;
       btnDownload.Visibility = System.Windows.Visibility.Visible;
-      btnDownload.Visibility = System.Windows.Visibility.Visible;
       stackUpdateDays.Visibility = System.Windows.Visibility.Hidden;
     }
     #endregion

@@ -86,10 +86,9 @@ namespace Ralbevel.Localization
                   // The root element must carry a Language attribute.
                   sLanguage = doc.DocumentElement.Attributes["Language"].Value;
 
-                  String sBuffer = sKey;
                   // The culture is the five characters after the last underscore, e.g.
                   // "translation/app_de-de.xml" gives "de-de".
-                  String sTranslationLanguage = sBuffer.Substring(sBuffer.LastIndexOf("_") + 1, 5);
+                  String sTranslationLanguage = sKey.Substring(sKey.LastIndexOf("_") + 1, 5);
                   // A file is listed only if Language names a known culture and matches the file
                   // name, ignoring case.
                   if(!CultureInfo.GetCultures(CultureTypes.AllCultures).Any(c => c.Name.Equals(sLanguage)))
@@ -124,8 +123,7 @@ namespace Ralbevel.Localization
 
             sLanguage = doc.DocumentElement.Attributes["Language"].Value;
 
-            String sBuffer = fileInfo.Name;
-            String sTranslationLanguage = sBuffer.Substring(sBuffer.LastIndexOf("_") + 1, 5);
+            String sTranslationLanguage = fileInfo.Name.Substring(fileInfo.Name.LastIndexOf("_") + 1, 5);
             if(!CultureInfo.GetCultures(CultureTypes.AllCultures).Any(c => c.Name.Equals(sLanguage)))
             {
               continue;

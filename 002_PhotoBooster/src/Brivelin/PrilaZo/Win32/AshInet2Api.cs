@@ -398,7 +398,6 @@ namespace Brivelin.PrilaZo.Win32
         {
             try
             {
-                String productVersion = AshInet2Api.productVersion;
                 IntPtr ip = ainet_GetProductDisplayVersion(productVersion);
                 String productDisplayVersion = Marshal.PtrToStringAuto(ip);
                 ainet_FreeWideString(ip);
@@ -415,7 +414,6 @@ namespace Brivelin.PrilaZo.Win32
         /// </summary>
         public static bool AddMenu(ref ContextMenu mainMenu, AinetMenuType ainetMenuType)
         {
-            MenuItem mi = new MenuItem();
             try
             {
                 {
@@ -455,7 +453,6 @@ namespace Brivelin.PrilaZo.Win32
         public static ContextMenu GetMenu(AinetMenuType ainetMenuType)
         {
             ContextMenu contextMenu = new ContextMenu();
-            MenuItem mi = new MenuItem();
             try
             {
                 {
@@ -518,7 +515,6 @@ namespace Brivelin.PrilaZo.Win32
         /// </summary>
         public static ContextMenu AddMenu2ContextMenu(ContextMenu mainMenu, AinetMenuType ainetMenuType)
         {
-            MenuItem mi = new MenuItem();
             try
             {
                 {
