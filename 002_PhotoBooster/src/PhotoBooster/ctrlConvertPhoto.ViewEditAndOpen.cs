@@ -801,7 +801,7 @@ namespace PhotoBooster
             {
                 switch (item.Id)
                 {
-                    case 0x0132:
+                    case (int)ExifData.DateTime:
                         try
                         {
                             // Splitting on ':' and ' ' turns text shaped like "YYYY:MM:DD
@@ -819,20 +819,20 @@ namespace PhotoBooster
                         }
 
                         break;
-                    case 0x0110:
+                    case (int)ExifData.Camera:
                         photoItem.FileCamera = Encoding.Default.GetString(item.Value).Replace("\0", "");
                         break;
-                    case 0x0131:
+                    case (int)ExifData.Software:
                         photoItem.FileSoftware = Encoding.Default.GetString(item.Value).Replace("\0", "");
                         break;
 
                     // gps stuff
-                    case 0x0002:
+                    case (int)ExifData.GpsLatitude:
                         // Raw rational bytes are turned into display text by GPSRational. The tags
                         // handled in case 0x0003 and not listed at all are ignored.
                         photoItem.FileGpsLatitude = (new Ralbevel.Util.GeoData.GPSRational(item.Value)).ToString();
                         break;
-                    case 0x0004:
+                    case (int)ExifData.GpsLongitude:
                         photoItem.FileGpsLongitude = (new Ralbevel.Util.GeoData.GPSRational(item.Value)).ToString();
                         break;
                     case 0x0003:

@@ -134,8 +134,8 @@ namespace Brivelin.PrilaZo.Win32
         }
 
         /// <summary>
-        /// The numbers are the native item IDs. Seperator = 0 is also tested as a literal 0 in
-        /// AddMenuItems, SetMenuLanguage and MenuEntryControl.
+        /// The numbers are the native item IDs. Seperator = 0 is also the ID of an unset
+        /// MenuEntryControl.
         /// </summary>
         public enum AinetMenuID
         {
@@ -292,7 +292,7 @@ namespace Brivelin.PrilaZo.Win32
             foreach (MenuEntryControl m_MenuEntry in MenuEntryControlStack.Children)
             {
                 // ID 0 marks a separator or an unset entry, which has no text to refresh.
-                if (m_MenuEntry.GetMenuID() != 0)
+                if (m_MenuEntry.GetMenuID() != (int)AinetMenuID.Seperator)
                 {
                     AinetMenuType m_Type = (AinetMenuType)m_MenuEntry.ContextID;
 
@@ -344,7 +344,7 @@ namespace Brivelin.PrilaZo.Win32
                         }
                         if (bIsAlreadyInStackPanel)
                             continue;
-                        if (nID == 0) // is seperator
+                        if (nID == (int)AinetMenuID.Seperator)
                             continue;
 
                         MenuEntryControl m_MenuEntry = new MenuEntryControl();
