@@ -923,27 +923,27 @@ namespace PhotoBooster
 
         public void btnOpenPhoto_Click(object sender, RoutedEventArgs e)
         {
-            OpenFileDialog imgFilter = new OpenFileDialog();
+            OpenFileDialog fileDialog = new OpenFileDialog();
 
-            imgFilter.Filter = TranslationManager.Instance.GetString("IDS_DLG_T0_OPEN_FILE_FILTER");
+            fileDialog.Filter = TranslationManager.Instance.GetString("IDS_DLG_T0_OPEN_FILE_FILTER");
 
-            imgFilter.Multiselect = false;
+            fileDialog.Multiselect = false;
             // The last image folder from the registry is the first choice. sLastFileDir, from the
             // last multi-file add, overrides it when that folder still exists.
-            imgFilter.InitialDirectory = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
+            fileDialog.InitialDirectory = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
                                 @"LastImagePath", Environment.GetFolderPath(Environment.SpecialFolder.MyPictures)) as string;
 
             if (sLastFileDir != null)
             {
                 DirectoryInfo dirTest = new DirectoryInfo(sLastFileDir);
                 if (dirTest.Exists)
-                    imgFilter.InitialDirectory = sLastFileDir;
+                    fileDialog.InitialDirectory = sLastFileDir;
             }
 
-            if (imgFilter.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            if (fileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 return;
 
-            string fileName = imgFilter.FileName;
+            string fileName = fileDialog.FileName;
 
             // set registry for last opened image path
             Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
@@ -962,34 +962,34 @@ namespace PhotoBooster
 
         public void btnAddPhotos_Click(object sender, RoutedEventArgs e)
         {
-            OpenFileDialog imgFilter = new OpenFileDialog();
+            OpenFileDialog fileDialog = new OpenFileDialog();
 
-            imgFilter.Filter = TranslationManager.Instance.GetString("IDS_DLG_T0_OPEN_FILE_FILTER");
+            fileDialog.Filter = TranslationManager.Instance.GetString("IDS_DLG_T0_OPEN_FILE_FILTER");
 
-            imgFilter.Multiselect = true;
-            imgFilter.InitialDirectory = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
+            fileDialog.Multiselect = true;
+            fileDialog.InitialDirectory = Microsoft.Win32.Registry.GetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
                                 @"LastImagePath", Environment.GetFolderPath(Environment.SpecialFolder.MyPictures)) as string;
 
             if (sLastFileDir != null)
             {
                 DirectoryInfo dirTest = new DirectoryInfo(sLastFileDir);
                 if (dirTest.Exists)
-                    imgFilter.InitialDirectory = sLastFileDir;
+                    fileDialog.InitialDirectory = sLastFileDir;
             }
 
-            if (imgFilter.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+            if (fileDialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 return;
 
             // All names from one dialog share a folder, so the first file gives the folder to
             // remember.
-            FileInfo fileInfo = new FileInfo(imgFilter.FileNames[0]);
+            FileInfo fileInfo = new FileInfo(fileDialog.FileNames[0]);
             sLastFileDir = fileInfo.DirectoryName;
 
             // set registry for last opened folder path
             Microsoft.Win32.Registry.SetValue(@"HKEY_CURRENT_USER\" + this.mainWindow.g_sAppRegKey + @"\Photo",
                                 @"LastFolderPath", sLastFileDir, Microsoft.Win32.RegistryValueKind.String);
 
-            addPhotos(imgFilter.FileNames);
+            addPhotos(fileDialog.FileNames);
         }
 
         public void addPhotos(string[] filenames)
@@ -1039,8 +1039,8 @@ namespace PhotoBooster
 
             // This takes the last character of the path. For example, "D:\Pics" becomes
             // "D:\Pics\", while a drive root that already ends in a backslash stays unchanged.
-            string sSubPath = sFolder.Remove(0, sFolder.Length - 1);
-            if (sSubPath != "\\")
+            string sLastChar = sFolder.Remove(0, sFolder.Length - 1);
+            if (sLastChar != "\\")
             {
                 sFolder += "\\";
             }

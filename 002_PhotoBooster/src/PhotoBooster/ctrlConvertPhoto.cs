@@ -112,8 +112,8 @@ namespace PhotoBooster
             stdUserFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             // Takes the last character so exactly one trailing backslash ends up on the path. For
             // example, "C:\Users\x\Documents" becomes "C:\Users\x\Documents\".
-            String stdLastDigit = stdUserFolder.Remove(0, stdUserFolder.Length - 1);
-            if (stdLastDigit == "\\")
+            String stdLastChar = stdUserFolder.Remove(0, stdUserFolder.Length - 1);
+            if (stdLastChar == "\\")
                 stdUserFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             else
                 stdUserFolder = Environment.GetFolderPath(Environment.SpecialFolder.Personal) + "\\";
